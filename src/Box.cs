@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Box : MonoBehaviour {
+
+	void OnCollisionEnter2D(Collision2D colObj)
+	{
+	}
+}

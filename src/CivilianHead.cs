@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class CivilianHead : MonoBehaviour {
+
+	public Civilian civilian;
+
+
+	void OnCollisionEnter2D(Collision2D colObj)
+	{
+		if(colObj.gameObject.tag == "enemy")
+		{
+			if((colObj.gameObject.GetComponent<Enemy>()!=null && colObj.gameObject.GetComponent<Enemy>().isAlive) ||
+			   (colObj.gameObject.GetComponent<RagDollBodyPart>()!=null && colObj.gameObject.GetComponent<RagDollBodyPart>().enemyObj.isAlive) ||
+			   (colObj.gameObject.GetComponent<RagdollHead>()!=null && colObj.gameObject.GetComponent<RagdollHead>().enemyObj.isAlive))
+			{
+				civilian.die ();
+
+			}
+		}
+		if(colObj.gameObject.tag == "Spikes")
+		{
+			civilian.die ();
+		}
+		if(colObj.gameObject.tag == "Bullet")
+		{
+			civilian.die ();
+			transform.GetComponent<DistanceJoint2D>().enabled = false;
+		}
+		if(colObj.gameObject.tag == "ReflectingWall" )
+		{
+			rigidbody2D.mass += 10.0f;
+		}
+		if(colObj.gameObject.tag == "BaloonShot")
+		{
+			civilian.attachBallon(colObj);
+		}
+
+	}
+}

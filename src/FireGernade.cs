@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class FireGernade : MonoBehaviour {
+
+
+	public GameObject gernade;
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	public void onGernadePressed()
+	{
+		gernade.SetActive(true);
+		GameObject hero = GameObject.FindGameObjectWithTag("enemy");
+		gernade.transform.localPosition = hero.transform.localPosition;
+	}
+}

@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class FuelPushServiceHandler : MonoBehaviour {
+
+	public static AndroidJavaObject fuelPushServiceApi;
+
+	// Use this for initialization
+	void Start () {
+
+		DontDestroyOnLoad(this.gameObject);
+		AndroidJNI.AttachCurrentThread ();
+
+		GameObject.FindGameObjectWithTag("FuelServiceManager").GetComponent<FuelPushServiceHandler>().AppResume();
+
+
+	}
+
+	// Update is called once per frame
+	void Update () {
+
+	}
+
+	public void AppExit(int timeToNotify){
+		if(timeToNotify == 0 || timeToNotify == -1000)
+		{
+			timeToNotify = -2000;
+		}
+
+		using (AndroidJavaClass cls_pausetracker = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		{
+			using (AndroidJavaObject javaObject_currentactivity = cls_pausetracker.GetStatic<AndroidJavaObject>("currentActivity"))
+			{
+				AndroidJavaClass javaClass_kochava = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity");
+				javaClass_kochava.CallStatic("appExit", timeToNotify*1000,Constant.timeToShowPush, string.Empty, string.Empty, string.Empty);
+			}
+		}
+	}
+
+	public void AppResume(){
+		using (AndroidJavaClass cls_pausetracker = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		{
+			using (AndroidJavaObject javaObject_currentactivity = cls_pausetracker.GetStatic<AndroidJavaObject>("currentActivity"))
+			{
+				AndroidJavaClass javaClass_kochava = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity");
+				javaClass_kochava.CallStatic("StopService");
+			}
+		}
+	}
+
+	void OnApplicationQuit()
+	{
+		Debug.Log("in game OnApplicationQuit");
+		AppExit(FuelManager.getTimeToFill());
+	}
+}
