@@ -101,7 +101,7 @@ namespace UnityEngine
 			{
 				foreach (var field in type.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
 				{
-					if (field.IsInitOnly || field.IsNotSerialized) continue;
+					if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), false)) continue;
 					field.SetValue(to, Remap(field.GetValue(from), map));
 				}
