@@ -77,8 +77,9 @@ namespace UnityEngine
 			Time.Advance(deltaTime);
 			foreach (MonoBehaviour b in Live().Where(b => !b.started).ToList())
 			{
+				if (!b.live) continue;
 				b.started = true;
-				if (b.live) Send(b, "Start", null);
+				Send(b, "Start", null);
 			}
 			Broadcast("Update");
 			foreach (Timer t in invokes.Where(t => t.at <= Time.time && t.frame < frameCount).ToList())
