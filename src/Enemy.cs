@@ -102,8 +102,12 @@ public class Enemy : MonoBehaviour {
 	}
 	public void ActivateRagDoll()
 	{
-		rigidbody2D.isKinematic = true;
-		rigidbody2D.gravityScale = 0;
+		// A bubble shot has already taken the enemy's body away.
+		if(rigidbody2D != null)
+		{
+			rigidbody2D.isKinematic = true;
+			rigidbody2D.gravityScale = 0;
+		}
 		collider2D.enabled = false;
 		ragDol.SetActive(true);
 		animatedEnemy.SetActive(false);
