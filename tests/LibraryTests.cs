@@ -88,6 +88,7 @@ public class LibraryTests
 		Player.MakePrefab(shotObject);
 		Bullet fresh = prefab.Spawn(Vector3.zero);
 		fresh.Recycle();
+		Player.Frame();
 		Assert.False(fresh);
 
 		prefab.CreatePool();
@@ -116,6 +117,7 @@ public class LibraryTests
 		Player.Frame();
 		Assert.Same(first, found);
 		Keeper second = Level.Make("Second").AddComponent<Keeper>();
+		Player.Frame();
 		Assert.False(second);
 		Application.LoadLevel("Next");
 		Player.Frame();
