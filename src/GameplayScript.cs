@@ -37,7 +37,7 @@ public class GameplayScript : MonoBehaviour
 	}
     public void onRetryPressed()
     {
-        Application.LoadLevel("ep" + Constant.CURRENT_EPISODE + "lvl" + Constant.CURRENT_LEVEL);
+        Application.LoadLevel("lvl" + Constant.CURRENT_LEVEL);
     }
     public void onTankDestroyed(string objectName)
     {

@@ -67,7 +67,7 @@ public class LevelCompleteScript : MonoBehaviour {
 		int addCash = 0;
 		if(oldScore != 3) {
 			addCash = levelStars * Constant.CURRENT_EPISODE;
-			PreferenceManager.addCash(addCash);
+			PreferenceManager.addGameCoins(addCash);
 		}
 		
 		PreferenceManager.setLevelStars(Constant.CURRENT_EPISODE, Constant.CURRENT_LEVEL, levelStars > oldScore ? levelStars : oldScore);
@@ -208,12 +208,12 @@ public class LevelCompleteScript : MonoBehaviour {
 		} else
 			Constant.CURRENT_LEVEL = (Constant.CURRENT_LEVEL == Constant.LEVELS_PER_EPISODE) ? 1 : Constant.CURRENT_LEVEL + 1;
 		
-			Application.LoadLevel("ep" + Constant.CURRENT_EPISODE + "lvl" + Constant.CURRENT_LEVEL);
+			Application.LoadLevel("lvl" + Constant.CURRENT_LEVEL);
 	}
 	public void onRetryPressed() {
 		AdManager.ShowAdmonInterstitial();
 		Constant.totalHeadShotsCount = 0;
-		Application.LoadLevel("ep" + Constant.CURRENT_EPISODE + "lvl" + Constant.CURRENT_LEVEL);
+		Application.LoadLevel("lvl" + Constant.CURRENT_LEVEL);
 	}
 	
 	public	void playAnimation() {
