@@ -55,7 +55,7 @@ public class LevelLoad : MonoBehaviour {
 			LevelUpTo20.SetActive (true);
 			LevelUpTo10.SetActive (false);
 			LevelUpTo30.SetActive (false);
-			down=0;
+			down=1;
 			current=2;
 			Pos10=LevelUpTo20.transform.position;
 			LevelUpTo20.transform.position=new Vector3(LevelUpTo20.transform.position.x+850 , LevelUpTo20.transform.position.y, 1);
@@ -67,6 +67,7 @@ public class LevelLoad : MonoBehaviour {
 			LevelUpTo10.SetActive (false);
 			LevelUpTo20.SetActive (false);
 			current=3;
+			down=2;
 			Pos10=LevelUpTo30.transform.position;
 			LevelUpTo30.transform.position=new Vector3(LevelUpTo30.transform.position.x+850 , LevelUpTo30.transform.position.y, 1);
 			iTween.MoveTo (LevelUpTo30, new Vector3 (LevelUpTo30.transform.position.x-850 , LevelUpTo30.transform.position.y, -2), 2f);

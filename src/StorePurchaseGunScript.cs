@@ -96,6 +96,7 @@ public class StorePurchaseGunScript : MonoBehaviour
         if (PreferenceManager.GetGameGold() >= 10)
         {
             PreferenceManager.addGameGold(-10);
+            totalCash = PreferenceManager.GetGameGold();
             PreferenceManager.setFuelValue(1);
             PurchaseEnergyDialog.SetActive(false);
             GameObject.Find("TopBar").GetComponent<TopBarScript>().setGameData();

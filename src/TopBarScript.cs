@@ -147,9 +147,7 @@ public class TopBarScript : MonoBehaviour
 
             }
 
-            // The shown countdown wraps every 300 seconds. For example, 620 seconds left shows
-            // 00:20, since 620 % 300 = 20.
-            float displaySeconds = time % 300;
+            float displaySeconds = time;
             t = TimeSpan.FromSeconds(displaySeconds);
             minutes = t.Minutes;
             seconds = t.Seconds;

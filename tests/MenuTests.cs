@@ -166,25 +166,30 @@ public class MenuTests
 	public void TheLevelMenuPageFollowsProgressTurnsOnASwipeAndIgnoresLockedLevels()
 	{
 		Start();
-		for (int level = 2; level <= 11; level++) PreferenceManager.SetIsLevelComplete(1, level, true);
+		for (int level = 2; level <= 21; level++) PreferenceManager.SetIsLevelComplete(1, level, true);
+		Load(Constant.SceneNames.Level_Select);
+		Player.Run(2.1f);
+		Assert.True(levelMenu.LevelUpTo30.activeSelf && !levelMenu.LevelUpTo10.activeSelf && !levelMenu.LevelUpTo20.activeSelf);
+		Swipe(450, 300);
+		Assert.True(levelMenu.LevelUpTo30.activeSelf && !levelMenu.LevelUpTo20.activeSelf);
+		TapLevel(22);
+		Assert.Contains("22", Player.Log);
+		Assert.Equal(Constant.SceneNames.Level_Select, Application.loadedLevelName);
+
+		PreferenceManager.SetIsLevelComplete(1, 21, false);
 		Load(Constant.SceneNames.Level_Select);
 		Player.Run(2.1f);
 		Assert.True(levelMenu.LevelUpTo20.activeSelf && !levelMenu.LevelUpTo10.activeSelf && !levelMenu.LevelUpTo30.activeSelf);
-
-		Swipe(300, 400);
+		Swipe(450, 400);
 		Assert.True(levelMenu.LevelUpTo20.activeSelf);
-		Swipe(300, 450);
-		Assert.True(levelMenu.LevelUpTo10.activeSelf && !levelMenu.LevelUpTo20.activeSelf);
-
+		Swipe(450, 300);
+		Assert.True(levelMenu.LevelUpTo30.activeSelf && !levelMenu.LevelUpTo20.activeSelf);
 		levelMenu.backButton.collider.enabled = false;
 		levelMenu.SendMessage("DoneAnimation", levelMenu.LevelUpTo20);
 		Assert.True(levelMenu.backButton.collider.enabled && levelMenu.nextButton.collider.enabled);
-		Swipe(450, 300);
-		Assert.True(levelMenu.LevelUpTo20.activeSelf && !levelMenu.LevelUpTo10.activeSelf);
+		Swipe(300, 450);
+		Assert.True(levelMenu.LevelUpTo20.activeSelf && !levelMenu.LevelUpTo30.activeSelf);
 
-		TapLevel(12);
-		Assert.Contains("12", Player.Log);
-		Assert.Equal(Constant.SceneNames.Level_Select, Application.loadedLevelName);
 		levelMenu.SendMessage("BackButtonPressed");
 		Player.Frame();
 		Assert.Equal(Constant.SceneNames.MainMenu, Application.loadedLevelName);
@@ -196,28 +201,28 @@ public class MenuTests
 		Start();
 		AddFuelManager();
 		PreferenceManager.setFuelValue(0.05f);
+		PreferenceManager.addGameGold(15);
 		Load(Constant.SceneNames.UpgradeScene);
 		Assert.Equal("30", upgrade.shotGunPrice.text);
 		Assert.False(upgrade.pistolGunButton.activeSelf || upgrade.NextButton.activeSelf);
+		upgrade.nextbuttonPressed();
+		Assert.True(upgrade.PurchaseEnergyDialog.activeSelf);
+		upgrade.PurchaseEnergyDialogYesBtnAction();
+		Assert.Equal(1f, PreferenceManager.getFuelValue());
+		Assert.Equal("25", topBar.goldValue.text);
+		Assert.False(upgrade.PurchaseEnergyDialog.activeSelf || upgrade.DialogPanel.activeSelf);
 		upgrade.SendMessage("shotGun");
+		Assert.Equal(25, PreferenceManager.GetGameGold());
 		Assert.True(upgrade.DialogPanel.activeSelf);
 		upgrade.DialogYesBtnAction();
 		Player.Frame();
 		Assert.Equal(Constant.SceneNames.Store, Application.loadedLevelName);
 
-		PreferenceManager.addGameGold(20);
+		PreferenceManager.addGameGold(5);
 		Load(Constant.SceneNames.UpgradeScene);
 		upgrade.SendMessage("shotGun");
-		Assert.Equal(10, PreferenceManager.GetGameGold());
-		Assert.Equal("10", topBar.goldValue.text);
-		Assert.False(upgrade.shotGunButton.activeSelf || upgrade.DialogPanel.activeSelf);
-
-		upgrade.nextbuttonPressed();
-		Assert.True(upgrade.PurchaseEnergyDialog.activeSelf);
-		upgrade.PurchaseEnergyDialogYesBtnAction();
 		Assert.Equal(0, PreferenceManager.GetGameGold());
-		Assert.Equal(1f, PreferenceManager.getFuelValue());
-		Assert.False(upgrade.PurchaseEnergyDialog.activeSelf || upgrade.DialogPanel.activeSelf);
+		Assert.False(upgrade.shotGunButton.activeSelf || upgrade.DialogPanel.activeSelf);
 		upgrade.PurchaseEnergyDialogYesBtnAction();
 		Assert.True(upgrade.DialogPanel.activeSelf);
 		upgrade.SendMessage("BackButtonPressed");
@@ -229,16 +234,16 @@ public class MenuTests
 	public void FuelRefillsOverTenMinutesAlsoWhileTheGameIsClosedAndTheTopBarCountsDown()
 	{
 		Start();
-		PreferenceManager.setFuelValue(0.5f);
+		PreferenceManager.setFuelValue(0.25f);
 		PreferenceManager.addGameCoins(100);
 		AddFuelManager();
 		BuildTopBar();
 		Player.Run(2.1f);
 		Assert.Equal("1600", topBar.cashValue.text);
 		float fuel = PreferenceManager.getFuelValue();
-		Assert.InRange(fuel, 0.503f, 0.504f);
+		Assert.InRange(fuel, 0.253f, 0.254f);
 		Assert.Equal(fuel, topBar.fuelInnerBar.transform.localScale.x);
-		Assert.Equal("04:57", topBar.energrTimer.text);
+		Assert.Equal("07:27", topBar.energrTimer.text);
 
 		string closeTime = PreferenceManager.SharedPreference.GAME_CLOSE_TIME;
 		PlayerPrefs.SetString(closeTime, DateTime.Now.AddMinutes(-2).ToString());
