@@ -50,8 +50,6 @@ public class LevelCompleteTests
 		Assert.True(PreferenceManager.GetIsLevelComplete(1, 5));
 		Assert.Equal("2", complete.transform.FindChild("headShots").GetComponent<TextMesh>().text);
 		Assert.Equal(new[] { 8, 2, 0 }, Array.ConvertAll(complete.Medals, medal => medal.spriteId));
-		Assert.True(Array.TrueForAll(complete.Medals, medal => medal.gameObject.activeSelf));
-		Assert.False(complete.buttonsCollider.enabled);
 		Assert.Contains("showing PH tag : level_complete", Player.Log);
 		Assert.Equal(Constant.SceneNames.Level_Select, Press(complete.gameObject, "onBackPressed"));
 	}

@@ -8,6 +8,7 @@ using Xunit;
 public class MenuTests
 {
 	static LevelLoad levelMenu;
+	static GameObject[] pages;
 	static StorePurchaseGunScript upgrade;
 	static TopBarScript topBar;
 
@@ -34,7 +35,7 @@ public class MenuTests
 		levelMenu = Level.Make("LevelMenu").AddComponent<LevelLoad>();
 		levelMenu.nextButton = Level.Button("next", levelMenu.gameObject);
 		levelMenu.backButton = Level.Button("back", levelMenu.gameObject);
-		GameObject[] pages = { levelMenu.LevelUpTo10 = Level.Make("LevelUpTo10"), levelMenu.LevelUpTo20 = Level.Make("LevelUpTo20"), levelMenu.LevelUpTo30 = Level.Make("LevelUpTo30") };
+		pages = new[] { levelMenu.LevelUpTo10 = Level.Make("LevelUpTo10"), levelMenu.LevelUpTo20 = Level.Make("LevelUpTo20"), levelMenu.LevelUpTo30 = Level.Make("LevelUpTo30") };
 		levelMenu.Levels = new GameObject[30];
 		for (int i = 0; i < 30; i++)
 		{
@@ -44,6 +45,9 @@ public class MenuTests
 			for (int star = 1; star <= 3; star++) Level.Make("star" + star, button, active: false).AddComponent<tk2dSprite>();
 		}
 	}
+
+	/// <summary>The level menu's pages shown, as "100" for the first page alone.</summary>
+	static string Pages() { return string.Concat(pages.Select(page => page.activeSelf ? 1 : 0)); }
 
 	static Vector3 LevelPosition(int level) { return new Vector3(-270 + 60 * ((level - 1) % 10), 0, 0); }
 
@@ -169,9 +173,9 @@ public class MenuTests
 		for (int level = 2; level <= 21; level++) PreferenceManager.SetIsLevelComplete(1, level, true);
 		Load(Constant.SceneNames.Level_Select);
 		Player.Run(2.1f);
-		Assert.True(levelMenu.LevelUpTo30.activeSelf && !levelMenu.LevelUpTo10.activeSelf && !levelMenu.LevelUpTo20.activeSelf);
+		Assert.Equal("001", Pages());
 		Swipe(450, 300);
-		Assert.True(levelMenu.LevelUpTo30.activeSelf && !levelMenu.LevelUpTo20.activeSelf);
+		Assert.Equal("001", Pages());
 		TapLevel(22);
 		Assert.Contains("22", Player.Log);
 		Assert.Equal(Constant.SceneNames.Level_Select, Application.loadedLevelName);
@@ -179,16 +183,16 @@ public class MenuTests
 		PreferenceManager.SetIsLevelComplete(1, 21, false);
 		Load(Constant.SceneNames.Level_Select);
 		Player.Run(2.1f);
-		Assert.True(levelMenu.LevelUpTo20.activeSelf && !levelMenu.LevelUpTo10.activeSelf && !levelMenu.LevelUpTo30.activeSelf);
+		Assert.Equal("010", Pages());
 		Swipe(450, 400);
-		Assert.True(levelMenu.LevelUpTo20.activeSelf);
+		Assert.Equal("010", Pages());
 		Swipe(450, 300);
-		Assert.True(levelMenu.LevelUpTo30.activeSelf && !levelMenu.LevelUpTo20.activeSelf);
+		Assert.Equal("001", Pages());
 		levelMenu.backButton.collider.enabled = false;
 		levelMenu.SendMessage("DoneAnimation", levelMenu.LevelUpTo20);
 		Assert.True(levelMenu.backButton.collider.enabled && levelMenu.nextButton.collider.enabled);
 		Swipe(300, 450);
-		Assert.True(levelMenu.LevelUpTo20.activeSelf && !levelMenu.LevelUpTo30.activeSelf);
+		Assert.Equal("010", Pages());
 
 		levelMenu.SendMessage("BackButtonPressed");
 		Player.Frame();
