@@ -43,7 +43,7 @@ public class Civilian : MonoBehaviour {
 			   GameObject.FindGameObjectWithTag("TutorialHandler").GetComponent<TutorialHandler>().level == 6)
 			{
 				GameObject.FindGameObjectWithTag("TutorialHandler").GetComponent<TutorialHandler>().moveNext(1);
-				PreferenceManager.setTutorialPlayed(1);
+				PreferenceManager.setTutorialPlayed(6);
 			}
 
 

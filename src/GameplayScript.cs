@@ -77,35 +77,35 @@ public class GameplayScript : MonoBehaviour
         PreferenceManager.setToTalKilledEnemies(Constant.totalKilledEnemiesCount);
         if (PreferenceManager.totalKilledEnemies() >= 1 && PreferenceManager.totalKilledEnemies() < 5)
         {
-            AchievementController.UnlockAchievement("ACHIEVEMENT_ID_1");
+            AchievementController.UnlockAchievement(AchievementController.A_KILLEDFIRSTENERMY);
         }
         if (PreferenceManager.totalKilledEnemies() >= 5 && PreferenceManager.totalKilledEnemies() < 10)
         {
-            AchievementController.UnlockAchievement("ACHIEVEMENT_ID_2");
+            AchievementController.UnlockAchievement(AchievementController.A_KILLED5ENERMY);
         }
         if (PreferenceManager.totalKilledEnemies() >= 10 && PreferenceManager.totalKilledEnemies() < 20)
         {
-            AchievementController.UnlockAchievement("ACHIEVEMENT_ID_3");
+            AchievementController.UnlockAchievement(AchievementController.A_KILLED10ENERMY);
         }
         if (PreferenceManager.totalKilledEnemies() >= 20 && PreferenceManager.totalKilledEnemies() < 50)
         {
-            AchievementController.UnlockAchievement("ACHIEVEMENT_ID_4");
+            AchievementController.UnlockAchievement(AchievementController.A_KILLED20ENERMY);
         }
         if (PreferenceManager.totalKilledEnemies() >= 50 && PreferenceManager.totalKilledEnemies() < 100)
         {
-            AchievementController.UnlockAchievement("ACHIEVEMENT_ID_5");
+            AchievementController.UnlockAchievement(AchievementController.A_KILLED50ENERMY);
         }
         if (PreferenceManager.totalKilledEnemies() >= 100)
         {
-            AchievementController.UnlockAchievement("ACHIEVEMENT_ID_6");
+            AchievementController.UnlockAchievement(AchievementController.A_KILLED100ENERMY);
         }
         if (PreferenceManager.totalKilledEnemies() >= 250)
         {
-            AchievementController.UnlockAchievement("ACHIEVEMENT_ID_7");
+            AchievementController.UnlockAchievement(AchievementController.A_KILLED250ENERMY);
         }
         if (PreferenceManager.totalKilledEnemies() >= 500)
         {
-            AchievementController.UnlockAchievement("ACHIEVEMENT_ID_8");
+            AchievementController.UnlockAchievement(AchievementController.A_KILLED500ENERMY);
         }
 
     }

@@ -33,6 +33,8 @@ public class LevelFailScript : MonoBehaviour {
 	IEnumerator setTextMeshValues(){
 		
 		buttonsCollider.enabled = true;
+		headShots = Constant.totalHeadShotsCount;
+		multikills = Constant.multiKillsCount;
 		
 		headShotsText.gameObject.SetActive(true);
 		iTween.ScaleTo(headShotsText.gameObject, new Vector3(1,1,1), 0.8f);

@@ -172,8 +172,8 @@ public class PurchaseGunScript : MonoBehaviour
         }
 
 		PreferenceManager.setPurchasedGunItem (gun);
-		AchievementController.UnlockAchievement ("ACHIEVEMENT_ID_1");
-		AchievementController.UnlockAchievement ("ACHIEVEMENT_ID_2");
+		AchievementController.UnlockAchievement (AchievementController.FIRST_GUN_BOUGHT);
+		AchievementController.UnlockAchievement (AchievementController.ALL_GUN_BOUGHT);
 	}
 
 	private void BackButtonPressed ()

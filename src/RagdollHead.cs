@@ -16,7 +16,7 @@ public class RagdollHead : MonoBehaviour {
                 if (GameObject.FindGameObjectWithTag("TutorialHandler").GetComponent<TutorialHandler>().level == 7)
                 {
                     GameObject.FindGameObjectWithTag("TutorialHandler").GetComponent<TutorialHandler>().moveNext(1);
-                    PreferenceManager.setTutorialPlayed(1);
+                    PreferenceManager.setTutorialPlayed(7);
                 }
             }
 			enemyObj.disableBulletCollision(colObj.gameObject.collider2D);

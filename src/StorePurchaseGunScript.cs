@@ -142,8 +142,8 @@ public class StorePurchaseGunScript : MonoBehaviour
 		PreferenceManager.addGameGold(-GunsPrice[i]);
 		GameObject.Find ("TopBar").GetComponent<TopBarScript> ().setGameData ();
 		PreferenceManager.setPurchasedGunItem (gun);
-		AchievementController.UnlockAchievement ("ACHIEVEMENT_ID_1");
-		AchievementController.UnlockAchievement ("ACHIEVEMENT_ID_2");
+		AchievementController.UnlockAchievement (AchievementController.FIRST_GUN_BOUGHT);
+		AchievementController.UnlockAchievement (AchievementController.ALL_GUN_BOUGHT);
 	}
 	
 	private void BackButtonPressed ()

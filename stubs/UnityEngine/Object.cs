@@ -16,11 +16,11 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
+		/// <summary>As in Unity, the object goes at the end of the frame, or t seconds later.</summary>
 		public static void Destroy(Object obj, float t)
 		{
 			if (obj is null || obj.destroyed) return;
-			if (t > 0) Player.DestroyLater(obj, t);
-			else obj.DestroyNow();
+			Player.DestroyLater(obj, t);
 		}
 
 		internal virtual void DestroyNow() { destroyed = true; }

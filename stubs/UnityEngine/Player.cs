@@ -96,7 +96,7 @@ namespace UnityEngine
 			foreach (Timer t in destroys.Where(t => t.at <= Time.time).ToList())
 			{
 				destroys.Remove(t);
-				Object.Destroy(t.target);
+				t.target.DestroyNow();
 			}
 			if (pendingLevel != null) LoadNow();
 			Input.EndFrame();
