@@ -7,7 +7,7 @@ public class PropsTests
 	public void ABulletSetsOffAnOilBarrelWhoseBlastKillsTheEnemyBesideIt()
 	{
 		Level level = Load(1);
-		GameObject barrel = Body("OilBarrel");
+		GameObject barrel = Level.Body("OilBarrel");
 		barrel.AddComponent<SpriteRenderer>();
 		var oil = barrel.AddComponent<OilBarrel>();
 		oil.delayBeforeExplode = 0.5f;
@@ -75,7 +75,7 @@ public class PropsTests
 		Level level = Load(1);
 		Enemy enemy = FirstEnemy(level);
 		Civilian civilian = AddCivilian(null);
-		GameObject crate = Body("crate");
+		GameObject crate = Level.Body("crate");
 		crate.AddComponent<PhysicsBody>().enableBaloonShot = true;
 		Player.Frame();
 		level.player.gunType = Constant.Guns.BubbleGun;
@@ -107,7 +107,7 @@ public class PropsTests
 		Assert.True(civilian.isAlive && civilian.ragdoll.activeSelf);
 
 		Physics2D.Contact(Shot(level), trap.gameObject);
-		Physics2D.Contact(Body("spikes", null, "Spikes"), civilian.transform.parent.gameObject);
+		Physics2D.Contact(Level.Body("spikes", null, "Spikes"), civilian.transform.parent.gameObject);
 		Physics2D.Contact(Shot(level), crate.transform.parent.gameObject);
 		Player.Frame();
 		Assert.False(bubble || enemy.transform.parent || civilian.transform.parent || crate.transform.parent);
@@ -153,7 +153,7 @@ public class PropsTests
 		FirstEnemy(level).ActivateRagDoll();
 		GameObject head = GameObject.FindGameObjectWithTag("Head");
 		head.transform.localScale = new Vector3(2, 2, 1);
-		GameObject wall = Body("wall", null, "ConcreteWall"), spikes = Body("spikes", null, "Spikes");
+		GameObject wall = Level.Body("wall", null, "ConcreteWall"), spikes = Level.Body("spikes", null, "Spikes");
 		Knife prefab = level.player.GetComponent<KnifeGun>().knifePrefab;
 		Knife inHead = (Knife)Object.Instantiate(prefab, new Vector3(90, 5, 0), Quaternion.identity);
 		Knife inWall = (Knife)Object.Instantiate(prefab), inSpikes = (Knife)Object.Instantiate(prefab);
@@ -198,19 +198,19 @@ public class PropsTests
 	{
 		Level level = Load(3);
 		TutorialHandler tutorial = AddTutorial(3, 1);
-		var trigger = Body("switch").AddComponent<SlidesTrigger>();
+		var trigger = Level.Body("switch").AddComponent<SlidesTrigger>();
 		trigger.tutorialStep = 3;
 		var slide = Level.Make("slide").AddComponent<MoveAbleSlide>();
 		slide.position = new Vector3(0, 60, 0);
 		trigger.moveAbleSlidesList = new[] { slide };
-		var gate = Body("gate").AddComponent<OpenGateScript>();
+		var gate = Level.Body("gate").AddComponent<OpenGateScript>();
 		gate.gameObject.AddComponent<tk2dSpriteAnimator>().clips = new[] { Clip("Open", "") };
 		Enemy prisoner = Level.AddEnemy(null, "prisoner", new Vector3(-100, 0, 0));
 		var dance = Level.Make("t1", prisoner.gameObject).AddComponent<tk2dSpriteAnimator>();
 		dance.clips = new[] { Clip("Dance", ""), Clip("Run", "") };
 		gate.dancingPrisoner = prisoner.gameObject;
 		gate.moveAbleSlidesList = new MoveAbleSlide[0];
-		GameObject part = Body("part", null, "enemy");
+		GameObject part = Level.Body("part", null, "enemy");
 		Player.Frame();
 
 		Physics2D.Contact(part, trigger.gameObject);
@@ -248,14 +248,6 @@ public class PropsTests
 
 	private static GameObject Shot(Level level) { return (GameObject)Object.Instantiate(level.bulletPrefab.gameObject); }
 
-	private static GameObject Body(string name, GameObject parent = null, string tag = "Untagged", bool active = true)
-	{
-		GameObject body = Level.Make(name, parent, tag, active);
-		body.AddComponent<Rigidbody2D>();
-		body.AddComponent<BoxCollider2D>();
-		return body;
-	}
-
 	private static Explosive AddExplosive(GameObject parent)
 	{
 		GameObject blast = Level.Make("explosive", parent, active: false);
@@ -272,7 +264,7 @@ public class PropsTests
 	/// <summary>A balloon under its holder, which a pop destroys; its load goes under it as its first child.</summary>
 	private static Ballon AddBalloon()
 	{
-		var balloon = Body("balloon", Level.Make("holder")).AddComponent<Ballon>();
+		var balloon = Level.Body("balloon", Level.Make("holder")).AddComponent<Ballon>();
 		balloon.force = 5;
 		return balloon;
 	}
@@ -295,17 +287,17 @@ public class PropsTests
 
 	private static Civilian AddCivilian(GameObject parent, string tag = "Civilian")
 	{
-		var civilian = Body("civilian", parent, tag).AddComponent<Civilian>();
+		var civilian = Level.Body("civilian", parent, tag).AddComponent<Civilian>();
 		civilian.animatedEnemy = Level.Make("animated", civilian.gameObject);
 		civilian.blast = Level.Make("blast", civilian.gameObject, active: false);
 		civilian.ragdoll = Level.Make("ragdoll", civilian.gameObject, active: false);
-		Body("part", civilian.ragdoll);
+		Level.Body("part", civilian.ragdoll);
 		return civilian;
 	}
 
 	private static Gernade AddGrenade(bool active)
 	{
-		GameObject body = Body("grenade", null, active: active);
+		GameObject body = Level.Body("grenade", null, active: active);
 		body.AddComponent<SpriteRenderer>();
 		var grenade = body.AddComponent<Gernade>();
 		grenade.DefaultTimeToexplode = 2;
