@@ -271,6 +271,7 @@ namespace UnityEngine
 			if (!more)
 			{
 				Finish(c);
+				foreach (Coroutine waiting in coroutines.Where(w => w.waitFor == c).ToList()) Step(waiting);
 				return;
 			}
 			c.waitFor = c.routine.Current;

@@ -1,0 +1,124 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SceneryTests
+{
+	private static Camera MainCamera()
+	{
+		GameObject camera = Level.Make("Main Camera", null, "MainCamera");
+		camera.transform.position = new Vector3(0, 0, -10);
+		Camera cam = camera.AddComponent<Camera>();
+		cam.orthographicSize = Screen.height / 2f;
+		return cam;
+	}
+
+	/// <summary>A missile prefab with its hidden blast, whose clip hides the missile on its second frame and itself on its fourth.</summary>
+	private static AirstrikeMissileScript MissilePrefab()
+	{
+		GameObject missile = new GameObject("Missile");
+		missile.AddComponent<BoxCollider>();
+		missile.AddComponent<AudioSource>();
+		var script = missile.AddComponent<AirstrikeMissileScript>();
+		script.BlastAnim = Level.Make("Blast", missile, active: false).AddComponent<tk2dSpriteAnimator>();
+		script.BlastAnim.clips = new[] { new tk2dSpriteAnimationClip { name = "blast", fps = 10, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once, frames = new[] {
+			new tk2dSpriteAnimationFrame(), new tk2dSpriteAnimationFrame { eventInfo = "DisbleRenderOfParent" },
+			new tk2dSpriteAnimationFrame(), new tk2dSpriteAnimationFrame { eventInfo = "AnimationEnded" } } } };
+		Player.MakePrefab(missile);
+		return script;
+	}
+
+	[Fact]
+	public void TankTurnsAndFiresOneBulletAPressAndTheMissilesHomeOnTheEnemies()
+	{
+		Player.Reset();
+		Camera cam = MainCamera();
+		Level.Button("FireButton", null, "FireButton").transform.position = new Vector3(350, -200, 0);
+		GameObject bullet = new GameObject("TankBullet");
+		bullet.AddComponent<Rigidbody>();
+		GameObject tankObject = Level.Make("Tank");
+		Level.Make("Tip", tankObject).transform.localPosition = new Vector3(50, 0, 0);
+		var tank = tankObject.AddComponent<HeroTankScript>();
+		tank.cam = cam;
+		tank.BulletPrefab = Player.MakePrefab(bullet).AddComponent<Bullet>();
+		tank.maxBullets = 2;
+		tank.BULLETSPEED = 10;
+		Level.Make("enemyLeft", null, "enemy").transform.position = new Vector3(-300, 100, 0);
+		Level.Make("enemyRight", null, "enemy").transform.position = new Vector3(300, 100, 0);
+		var strike = Level.Make("Airstrike").AddComponent<AirstrikeScript>();
+		Level.Set(strike, "MissilePrefab", MissilePrefab());
+		GameObject hunter = Level.Make("Hunter");
+		hunter.transform.position = new Vector3(-300, -200, 0);
+		GameObject signal = Level.Make("Signal", hunter);
+		Level.Set(hunter.AddComponent<HunterMissileMovementScript>(), "SignalAnimator", signal.AddComponent<tk2dSpriteAnimator>());
+		Player.Frame();
+
+		Input.mousePosition = new Vector3(400, 340, 0);
+		Input.SetMouseButton(0, true);
+		Player.Frame();
+		Assert.Equal(90, tankObject.transform.eulerAngles.z, 3);
+		Input.SetMouseButton(0, false);
+		Player.Frame();
+		Input.mousePosition = new Vector3(750, 40, 0);
+		Input.SetMouseButton(0, true);
+		Player.Run(0.1f);
+		Bullet[] shots = (Bullet[])Object.FindObjectsOfType(typeof(Bullet));
+		Assert.Single(shots);
+		Assert.Equal(10, shots[0].rigidbody.velocity.y, 3);
+		Assert.Equal(50, shots[0].transform.position.y, 3);
+		Input.SetMouseButton(0, false);
+		Player.Frame();
+		Level.Tap(Input.mousePosition);
+		Level.Tap(Input.mousePosition);
+		Assert.Equal(2, Object.FindObjectsOfType(typeof(Bullet)).Length);
+		Assert.Contains("No More Bullets", Player.Log);
+		Assert.Contains("Bullets : 0", GUI.Labels);
+
+		strike.SendMessage("launchStrike");
+		var missiles = (AirstrikeMissileScript[])Object.FindObjectsOfType(typeof(AirstrikeMissileScript));
+		var real = missiles.Where(m => m.collider.enabled).ToList();
+		Assert.InRange(missiles.Length - real.Count, 4, 7);
+		Assert.Equal(2, real.Count);
+		Assert.True(signal.activeSelf);
+		Assert.Equal(-200, hunter.transform.position.y);
+		Player.Run(1.6f);
+		Assert.Equal(new[] { -1, 1 }, real.Select(m => System.Math.Sign(m.transform.position.x)).OrderBy(sign => sign));
+		Assert.All(real, m => Assert.InRange(m.transform.localScale.x, 0, 0.2f));
+		Assert.False(signal.activeSelf);
+		Assert.InRange(hunter.transform.position.y, -190, 100);
+		Assert.InRange(hunter.transform.localScale.x, 0.6f, 1);
+	}
+
+	[Fact]
+	public void DummyMissileBlastsNearItsTargetAndAMissileWhoseTargetIsGoneHides()
+	{
+		Player.Reset();
+		AirstrikeMissileScript prefab = MissilePrefab();
+		GameObject target = Level.Make("target"), enemy = Level.Make("enemy", null, "enemy");
+		target.transform.position = enemy.transform.position = new Vector3(300, 0, 0);
+		AirstrikeMissileScript dummy = prefab.Spawn(Vector3.zero), real = prefab.Spawn(Vector3.zero);
+		dummy.launchMissile(target, true);
+		real.launchMissile(enemy, false);
+		Assert.False(dummy.collider.enabled);
+		GameObject blast = dummy.BlastAnim.gameObject;
+		Player.Run(1);
+		float before = dummy.transform.position.x;
+		Player.Frame();
+		Assert.InRange(dummy.transform.position.x - before, 8, 8.5f);
+		for (int frame = 0; frame < 300 && !blast.activeSelf; frame++) Player.Frame();
+
+		Assert.True(blast.activeSelf && dummy.gameObject.activeSelf);
+		Assert.InRange(Vector3.Distance(dummy.transform.position, target.transform.position), 0, 30);
+		Assert.False(real.BlastAnim.gameObject.activeSelf);
+		Player.Run(0.2f);
+		Assert.False(dummy.gameObject.activeSelf);
+		Assert.True(blast.activeInHierarchy);
+		Player.Run(0.2f);
+		Assert.False(blast.activeSelf);
+
+		Assert.True(real.gameObject.activeSelf);
+		Object.Destroy(enemy);
+		Player.Frame();
+		Assert.False(real.gameObject.activeSelf);
+	}
+}
