@@ -37,7 +37,7 @@ public class MoveAnimationHandler : MonoBehaviour
             gameObjsToMov[0] = this.gameObject;
 
         }
-
+        StartCoroutine(moveObjects());
 
     }
 

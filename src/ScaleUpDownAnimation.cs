@@ -20,7 +20,7 @@ public class ScaleUpDownAnimation : MonoBehaviour
 		if (scale > 1.1f) {
 			scale = 1.1f;
 			offset = -1;
-		} else if (scale < 1f) {
+		} else if (scale < 0.8f) {
 			scale = 0.8f;
 			offset = 1;
 		}

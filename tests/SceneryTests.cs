@@ -121,4 +121,83 @@ public class SceneryTests
 		Player.Frame();
 		Assert.False(real.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void PatrolMovesByItsOffsetTurnsAtEachEndAndStopsWhenItsEnemyDies()
+	{
+		Player.Reset();
+		Level.Build();
+		GameObject body = GameObject.Find("enemy1"), animated = body.GetComponent<Enemy>().animatedEnemy;
+		var patrol = body.AddComponent<AnimationController>();
+		patrol.enemy = animated;
+		animated.AddComponent<tk2dSprite>();
+		patrol.anim = animated.AddComponent<tk2dSpriteAnimator>();
+		patrol.anim.clips = new[] { new tk2dSpriteAnimationClip { name = "WomenWalk", frames = new[] { new tk2dSpriteAnimationFrame() } } };
+
+		Player.Run(7);
+		Assert.True(patrol.anim.Playing);
+		Assert.Equal(300, body.transform.position.x, 5.0);
+		Assert.Equal(1, animated.transform.localScale.x);
+		Player.Run(4);
+		Assert.Equal(300, body.transform.position.x, 5.0);
+		Assert.Equal(-1, animated.transform.localScale.x);
+		Player.Run(3);
+		Assert.Equal(100, body.transform.position.x, 0.5);
+		Assert.Equal(1, animated.transform.localScale.x);
+		Assert.Equal(28, animated.GetComponent<tk2dSprite>().spriteId);
+
+		GameObject shot = Level.Make("shot", null, "Bullet");
+		shot.AddComponent<Rigidbody2D>();
+		shot.AddComponent<BoxCollider2D>();
+		Physics2D.Contact(body, shot);
+		Player.Run(16);
+		Assert.Equal(100, body.transform.position.x, 0.5);
+		Assert.Equal(1, animated.transform.localScale.x);
+	}
+
+	[Fact]
+	public void MoveAnimationOnStartMovesItsObjectsByTheScreenWorldWidthThenStopsTheParallax()
+	{
+		Player.Reset();
+		var resolution = Level.Make("Root").AddComponent<ScreenResolutionHandler>();
+		resolution.left = Level.Make("left").transform;
+		resolution.right = Level.Make("right").transform;
+		resolution.up = Level.Make("up").transform;
+		resolution.down = Level.Make("down").transform;
+		resolution.left.position = new Vector3(-300, 0, 0);
+		resolution.right.position = new Vector3(300, 0, 0);
+		GameObject box = Level.Make("box"), background = Level.Make("background");
+		background.AddComponent<Renderer>();
+		var mover = Level.Make("mover").AddComponent<MoveAnimationHandler>();
+		mover.animType = MoveAnimationHandler.AnimationType.MoveBy;
+		mover.considerX = MoveAnimationHandler.ConsiderX.Yes;
+		mover.movVector = new Vector3(0.5f, 0, 0);
+		mover.totalTime = 6;
+		mover.gameObjsToMov = new[] { box };
+		mover.movEndGameObj = background;
+		mover.movEndFunction = "stopParallax";
+		background.AddComponent<ParallaxHandler>().SPEED = 0.05f;
+
+		Player.Run(4.1f);
+		Assert.Equal(300, box.transform.position.x, 0.5);
+		Material material = background.renderer.material;
+		Assert.InRange(material.GetTextureOffset("_MainTex").x, 0.2f, 0.21f);
+		Player.Run(10);
+		float stopped = material.GetTextureOffset("_MainTex").x;
+		Player.Run(1);
+		Assert.Equal(stopped, material.GetTextureOffset("_MainTex").x);
+		Assert.InRange(stopped, 0.55f, 0.6f);
+	}
+
+	[Fact]
+	public void ScaleUpDownAnimationShrinksToItsLowerBoundAndGrowsBack()
+	{
+		Player.Reset();
+		GameObject button = Level.Make("btnRefill");
+		button.AddComponent<ScaleUpDownAnimation>();
+		Player.Run(0.4f);
+		Assert.InRange(button.transform.localScale.x, 0.79f, 0.81f);
+		Player.Run(0.6f);
+		Assert.InRange(button.transform.localScale.x, 1, 1.1f);
+	}
 }
