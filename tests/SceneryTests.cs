@@ -1,4 +1,5 @@
 using System.Linq;
+using GameAnalyticsSDK;
 using UnityEngine;
 using Xunit;
 
@@ -199,5 +200,77 @@ public class SceneryTests
 		Assert.InRange(button.transform.localScale.x, 0.79f, 0.81f);
 		Player.Run(0.6f);
 		Assert.InRange(button.transform.localScale.x, 1, 1.1f);
+	}
+
+	private static GameObject Body(string name)
+	{
+		GameObject go = Level.Make(name);
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<Renderer>();
+		return go;
+	}
+
+	[Fact]
+	public void ExampleBallKeepsItsSpeedScoresOnATargetAndEndsTheGameOnTheFloor()
+	{
+		Player.Reset();
+		GameObject ball = Body("Ball"), target = Body("Target"), floor = Body("Floor"), wall = Body("Wall");
+		ball.AddComponent<GA_ExampleBall>().Speed = 5;
+		target.AddComponent<GA_ExampleTarget>();
+		floor.AddComponent<GA_ExampleFloor>();
+		wall.AddComponent<GA_ExampleWall>();
+		Player.Frame();
+		Assert.InRange(ball.rigidbody.velocity.y, -5, -4.9f);
+		Player.Run(1);
+		Assert.Equal(5, ball.rigidbody.velocity.magnitude, 3);
+		Assert.Equal(Color.gray, wall.renderer.material.color);
+		Assert.Equal(Color.yellow, target.renderer.material.color);
+
+		int score = GA_ExampleHighScore.Score;
+		Physics.Contact(ball, target);
+		Assert.Equal(score + 10, GA_ExampleHighScore.Score);
+		Assert.Equal(Color.green, target.renderer.material.color);
+		Physics.Contact(ball, floor);
+		Assert.Contains("Game over at (0.0, 0.0, 0.0): score " + (score + 10), Player.Log);
+		Assert.Equal(0, GA_ExampleHighScore.Score);
+		Player.Frame();
+		Assert.True(ball == null);
+	}
+
+	[Fact]
+	public void ExampleTargetScoresOnceDuringItsFlash()
+	{
+		Player.Reset();
+		GameObject ball = Body("Ball"), target = Body("Target"), wall = Body("Wall");
+		target.AddComponent<GA_ExampleTarget>();
+		Player.Frame();
+		int score = GA_ExampleHighScore.Score;
+		Physics.Contact(wall, target);
+		Assert.Equal(score, GA_ExampleHighScore.Score);
+		Physics.Contact(ball, target);
+		Player.Run(0.4f);
+		Physics.Contact(ball, target);
+		Assert.Equal(score + 10, GA_ExampleHighScore.Score);
+		Assert.Equal(Color.green, target.renderer.material.color);
+		Player.Run(0.2f);
+		Assert.Equal(Color.yellow, target.renderer.material.color);
+		Physics.Contact(ball, target);
+		Assert.Equal(score + 20, GA_ExampleHighScore.Score);
+	}
+
+	[Fact]
+	public void ExampleControllerCapsEachCorrection()
+	{
+		Player.Reset();
+		GameObject board = Body("Board");
+		var controller = board.AddComponent<GA_ExampleController>();
+		controller.Speed = 5;
+		board.rigidbody.velocity = new Vector3(-8, 3, 0);
+		Input.SetAxis("Horizontal", 1);
+		Player.Frame();
+		Assert.Equal(new Vector3(2, 3, 0), board.rigidbody.velocity);
+		Player.Frame();
+		Assert.Equal(new Vector3(5, 3, 0), board.rigidbody.velocity);
 	}
 }
