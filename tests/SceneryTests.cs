@@ -119,7 +119,7 @@ public class SceneryTests
 
 		Assert.True(real.gameObject.activeSelf);
 		Object.Destroy(enemy);
-		Player.Frame();
+		Player.Run(0.05f);
 		Assert.False(real.gameObject.activeSelf);
 	}
 
