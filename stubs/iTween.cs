@@ -114,8 +114,10 @@ public class iTween : MonoBehaviour
 			elapsed = delay;
 		}
 		else Destroy(this);
+		// Sent as SendMessage sends it, but a target without the method is no error.
 		if (args["oncomplete"] is string method)
-			(args["oncompletetarget"] as GameObject ?? gameObject).SendMessage(method, args["oncompleteparams"]);
+			foreach (MonoBehaviour receiver in (args["oncompletetarget"] as GameObject ?? gameObject).components.OfType<MonoBehaviour>().ToList())
+				Player.Send(receiver, method, args["oncompleteparams"]);
 	}
 
 	private void Apply(float t)
