@@ -10,9 +10,8 @@ namespace Prime31
 	public class GooglePurchase
 	{
 		public string productId;
-		public string orderId;
 
-		public override string ToString() { return "<GooglePurchase> productId: " + productId + ", orderId: " + orderId; }
+		public override string ToString() { return "<GooglePurchase> productId: " + productId; }
 	}
 
 	public class GoogleSkuInfo

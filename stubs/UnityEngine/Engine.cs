@@ -40,7 +40,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5, farClipPlane = 1000;
-		public bool orthographic = true;
 
 		public float far { get { return farClipPlane; } }
 
@@ -92,7 +91,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return buttons.Contains(button); }
 		public static bool GetMouseButtonDown(int button) { return buttonsDown.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return buttonsUp.Contains(button); }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
 
@@ -151,7 +149,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 	}
@@ -159,7 +156,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Player.Report(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log(message); }
 	}
 

@@ -41,10 +41,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Collider : Behaviour
-	{
-		public bool isTrigger;
-	}
+	public class Collider : Behaviour { }
 
 	public class BoxCollider : Collider
 	{
@@ -63,7 +60,6 @@ namespace UnityEngine
 	public class DistanceJoint2D : Behaviour
 	{
 		public Rigidbody2D connectedBody;
-		public float distance = 1;
 	}
 
 	public class Collision
@@ -152,7 +148,7 @@ namespace UnityEngine
 					if (Slab(origin.x, direction.x, center.x, Math.Abs(half.x), ref near, ref far)
 						&& Slab(origin.y, direction.y, center.y, Math.Abs(half.y), ref near, ref far)
 						&& Slab(origin.z, direction.z, center.z, Math.Abs(half.z), ref near, ref far))
-						hits.Add(new RaycastHit { collider = box, distance = near, point = origin + direction * near });
+						hits.Add(new RaycastHit { collider = box, distance = near });
 				}
 			}
 			return hits.OrderBy(h => h.distance);

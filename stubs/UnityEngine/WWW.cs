@@ -17,11 +17,9 @@ namespace UnityEngine
 		public bool isDone { get { return done; } }
 		public string error { get; private set; }
 		public string text { get; private set; } = "";
-		public string url { get; }
 
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{
-			this.url = url;
 			string proxy = Environment.GetEnvironmentVariable(ProxySetting);
 			if (string.IsNullOrEmpty(proxy))
 			{
