@@ -393,6 +393,10 @@ public class HUDScript : MonoBehaviour {
         }
         if (GameObject.Find("topCenter") != null)
         {
+            TopCenterObj.GetComponent<KnifeGun>().shotCounter = 0;
+            TopCenterObj.GetComponent<BaloonGun>().counterBullet = 0;
+            TopCenterObj.GetComponent<Pistol>().counterBullet = 0;
+            TopCenterObj.GetComponent<GrenadeGun>().counterBullet = 0;
         }
         Constant.Current_Scene = Constant.Scenes.Gameplay;
         Constant.isGamePaused = false;

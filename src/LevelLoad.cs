@@ -121,7 +121,6 @@ public class LevelLoad : MonoBehaviour {
 			dum=true;
 		}
 		if(down==1){
-			LevelUpTo10.SetActive(false);
 			LevelUpTo20.SetActive (false);
 			LevelUpTo30.SetActive (false);
 			isAnimationComplete=false;
@@ -131,7 +130,6 @@ public class LevelLoad : MonoBehaviour {
 		}
 		if(down==2 && dum==false){
 			LevelUpTo10.SetActive (false);
-			LevelUpTo20.SetActive (false);
 			LevelUpTo30.SetActive (false);
 			isAnimationComplete=false;
 			iTween.MoveTo (LevelUpTo20, iTween.Hash ("position", new Vector3 (-779.5649f, 0f, -5.56f), "islocal", true, "time", DOOR_OPEN_CLOSE_TIME,  "oncomplete", "DoneAnimation", "oncompletetarget", this.gameObject, "oncompleteparams", LevelUpTo20));
@@ -148,7 +146,6 @@ public class LevelLoad : MonoBehaviour {
 		switch (current) {
 		case 2:
 			LevelUpTo10.SetActive (false);
-			LevelUpTo20.SetActive (false);
 			LevelUpTo30.SetActive (false);
 			isAnimationComplete=false;
 			iTween.MoveTo (LevelUpTo20, iTween.Hash ("position", new Vector3 (779.5649f,  0f, -5.56f), "islocal", true, "time", DOOR_OPEN_CLOSE_TIME,  "oncomplete", "DoneAnimation", "oncompletetarget", this.gameObject, "oncompleteparams", LevelUpTo20));
@@ -159,7 +156,6 @@ public class LevelLoad : MonoBehaviour {
 		case 3:
 			LevelUpTo10.SetActive (false);
 			LevelUpTo20.SetActive (false);
-			LevelUpTo30.SetActive (false);
 			isAnimationComplete=false;
 			iTween.MoveTo (LevelUpTo30, iTween.Hash ("position", new Vector3 (779.5649f, 0f, -5.56f), "islocal", true, "time", DOOR_OPEN_CLOSE_TIME,  "oncomplete", "DoneAnimation", "oncompletetarget", this.gameObject, "oncompleteparams", LevelUpTo30));
 			LevelUpTo20.SetActive(true);
@@ -171,6 +167,7 @@ public class LevelLoad : MonoBehaviour {
 	void DoneAnimation(GameObject In) {
 		isAnimationComplete=true;
 		In.transform.position=Pos10;
+		In.SetActive(false);
 		backButton.transform.collider.enabled = true;
 		nextButton.transform.collider.enabled = true;
 	}

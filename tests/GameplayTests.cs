@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Reflection;
-using Prime31;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using Xunit;
@@ -53,7 +51,7 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void ATouchTurnsTheGunAndTheFireButtonShootsFromThePoolUntilTheShotsRunOutAndARefillIsBought()
+	public void ATouchTurnsTheGunAndTheFireButtonShootsFromThePoolUntilTheShotsRunOutAndTheRefillButtonGivesThemBack()
 	{
 		Level level = Play();
 		TextMesh shots = level.txtBullets.GetComponent<TextMesh>();
@@ -72,10 +70,9 @@ public class GameplayTests
 
 		Player.Run(3);
 		Assert.False(first.activeSelf);
-		level.hud.SendMessage("DialogPanelYesButtonAction");
-		var purchased = (System.Action<GooglePurchase>)typeof(GoogleIABManager).GetField("purchaseSucceededEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-		purchased(new GooglePurchase { productId = "pcs.brefill" });
-		Assert.Equal("3", shots.text);
+		level.hud.SendMessage("refillBullets");
+		Assert.False(level.refillButton.activeSelf);
+		Assert.Equal("x 5", shots.text);
 		Assert.Same(first, Fire(level));
 		Assert.Equal("x2", shots.text);
 	}

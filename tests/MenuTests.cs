@@ -67,6 +67,7 @@ public class MenuTests
 		Input.mousePosition = new Vector3(toX, 200, 0);
 		Input.SetMouseButton(0, false);
 		Player.Frame();
+		Player.Run(0.2f);
 	}
 
 	static void BuildTopBar()
@@ -189,10 +190,11 @@ public class MenuTests
 		Swipe(450, 300);
 		Assert.Equal("001", Pages());
 		levelMenu.backButton.collider.enabled = false;
-		levelMenu.SendMessage("DoneAnimation", levelMenu.LevelUpTo20);
-		Assert.True(levelMenu.backButton.collider.enabled && levelMenu.nextButton.collider.enabled);
 		Swipe(300, 450);
 		Assert.Equal("010", Pages());
+		Assert.True(levelMenu.backButton.collider.enabled && levelMenu.nextButton.collider.enabled);
+		Swipe(300, 450);
+		Assert.Equal("100", Pages());
 
 		levelMenu.SendMessage("BackButtonPressed");
 		Player.Frame();
