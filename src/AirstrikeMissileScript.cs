@@ -62,8 +62,10 @@ public class AirstrikeMissileScript : MonoBehaviour
         }
 
         // Missiles come from a pool and are reused, so any earlier flight coroutine is stopped and
-        // the scale reset before this flight starts.
+        // the speed, the blast and the scale reset before this flight starts.
         StopAllCoroutines();
+        speed = 0.0001f;
+        isBlastPlayed = false;
         transform.localScale = Vector3.one;
         StartCoroutine(followShot());
 
@@ -72,7 +74,7 @@ public class AirstrikeMissileScript : MonoBehaviour
     void Update()
     {
 
-        if (isLaunched)
+        if (isLaunched && TargetEnemy != null)
         {
             currentDistance = Vector3.Distance(gameObject.transform.position, TargetEnemy.transform.position);
             currentScale = currentDistance / maxDistance;
@@ -146,6 +148,8 @@ public class AirstrikeMissileScript : MonoBehaviour
         else if (frame.eventInfo.Equals("AnimationEnded"))
         {
             BlastAnim.gameObject.SetActive(false);
+            // The hidden missile has not moved since, so the blast goes back to its place on it.
+            BlastAnim.gameObject.transform.parent = transform;
             print("in end");
         }
     }

@@ -39,7 +39,7 @@ public class AnimationController : MonoBehaviour {
                         anim.Play("BossWalking");
                     }
                 }
-                else
+                else if (this.GetComponent<Enemy>().isAlive)
                 {
                     anim.Play("WomenWalk");
                 }

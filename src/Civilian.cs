@@ -50,7 +50,8 @@ public class Civilian : MonoBehaviour {
 			attachBallon(colObj);
 		}
 	
-		if(colObj.gameObject.tag == "Bullet" || colObj.gameObject.tag == "Civilian" || colObj.gameObject.tag == "enemy" )
+		// An enemy has killed the civilian only where the check above found it alive.
+		if(colObj.gameObject.tag == "Bullet" || colObj.gameObject.tag == "Civilian" || (colObj.gameObject.tag == "enemy" && !isAlive))
 		{
 			if(Chair != null)
 			{

@@ -51,7 +51,7 @@ public class Enemy : MonoBehaviour {
 				Lamp.SetActive(true);
 			}
 
-			float colMagnitude = colObj.gameObject.rigidbody2D.velocity.x;
+			float colMagnitude = colObj.gameObject.rigidbody2D != null ? colObj.gameObject.rigidbody2D.velocity.x : 0;
 
 			kill ();
 		}

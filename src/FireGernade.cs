@@ -17,7 +17,7 @@ public class FireGernade : MonoBehaviour {
 	public void onGernadePressed()
 	{
 		gernade.SetActive(true);
-		GameObject hero = GameObject.FindGameObjectWithTag("enemy");
+		GameObject hero = GameObject.FindGameObjectWithTag("Hero");
 		gernade.transform.localPosition = hero.transform.localPosition;
 	}
 }

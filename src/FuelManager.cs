@@ -129,7 +129,7 @@ public class FuelManager : MonoBehaviour
 	
 	public static bool HasEnoughFuelToPlay()
 	{
-		if (FuelValue > instance.fuelPerLevel)
+		if (FuelValue >= instance.fuelPerLevel)
 		{
 			return true;
 		}

@@ -30,8 +30,10 @@ public class FuelPushServiceHandler : MonoBehaviour {
 		{
 			using (AndroidJavaObject javaObject_currentactivity = cls_pausetracker.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				AndroidJavaClass javaClass_kochava = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity");
-				javaClass_kochava.CallStatic("appExit", timeToNotify*1000,Constant.timeToShowPush, string.Empty, string.Empty, string.Empty);
+				using (AndroidJavaClass javaClass_kochava = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity"))
+				{
+					javaClass_kochava.CallStatic("appExit", timeToNotify*1000,Constant.timeToShowPush, string.Empty, string.Empty, string.Empty);
+				}
 			}
 		}
 	}
@@ -41,8 +43,10 @@ public class FuelPushServiceHandler : MonoBehaviour {
 		{
 			using (AndroidJavaObject javaObject_currentactivity = cls_pausetracker.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				AndroidJavaClass javaClass_kochava = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity");
-				javaClass_kochava.CallStatic("StopService");
+				using (AndroidJavaClass javaClass_kochava = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity"))
+				{
+					javaClass_kochava.CallStatic("StopService");
+				}
 			}
 		}
 	}

@@ -97,7 +97,7 @@ public class HUDScript : MonoBehaviour {
                 break;
             case Constant.Guns.ShotGun:
                 go.GetComponent<tk2dSprite>().SetSprite(10);
-                txtBullets.text = "0";
+                txtBullets.text = GetBulletsForGunType(PlayerScript.gunType).ToString();
                 break;
             default:
                 break;

@@ -99,7 +99,8 @@ public class LevelLoad : MonoBehaviour {
 		RaycastHit hit;
 		if (Physics.Raycast (Camera.main.ScreenPointToRay (Input.mousePosition), out hit)) {
 			Debug.Log (hit.collider.name);
-		}
+		} else
+			return;
 		string myHit = hit.collider.name;
 		int levelPicked=int.Parse(myHit);
 		if(PreferenceManager.GetIsLevelComplete (Constant.CURRENT_EPISODE, levelPicked)){

@@ -5,7 +5,7 @@ public class MainSceenObjectRotation : MonoBehaviour {
 	float offset= 5;
 	// Use this for initialization
 	void Start () {
-		rotation = this.transform.localRotation.z;
+		rotation = Mathf.DeltaAngle(0, this.transform.localEulerAngles.z);
 	}
 
 	public float intensity = 0.5f;
@@ -17,6 +17,6 @@ public class MainSceenObjectRotation : MonoBehaviour {
 		}else if(rotation < -10){
 			offset=5;
 		}
-		this.transform.localRotation = Quaternion.Euler(new Vector3(this.transform.localRotation.x, this.transform.localRotation.y,rotation));
+		this.transform.localRotation = Quaternion.Euler(new Vector3(this.transform.localEulerAngles.x, this.transform.localEulerAngles.y,rotation));
 	}
 }

@@ -103,21 +103,23 @@ public class MoveAnimationHandler : MonoBehaviour
             {
                 case AnimationType.MoveTo:
                     iTween.MoveTo(tempGameObject, settings);
-                    StartCoroutine(ObjectMoveBackAnimation());
                     break;
 
                 case AnimationType.MoveBy:
                     iTween.MoveBy(tempGameObject, settings);
-                    StartCoroutine(ObjectMoveBackAnimation());
                     break;
                 case AnimationType.ScaleTo:
-                    iTween.ScaleFrom(tempGameObject, settings);
-                    StartCoroutine(ObjectMoveBackAnimation());
+                    iTween.ScaleTo(tempGameObject, settings);
                     break;
                 default:
                     break;
             }
 
+        }
+        // The back animation moves this object, so it runs once for all the objects moved.
+        if (animType != AnimationType.None)
+        {
+            StartCoroutine(ObjectMoveBackAnimation());
         }
 
     }
@@ -182,9 +184,9 @@ public class MoveAnimationHandler : MonoBehaviour
 
         iTween.MoveTo(this.gameObject, settings);
     }
-    int i = 0;
     IEnumerator ObjectMoveBackAnimation()
     {
+        int i = 0;
         MoveObjectAnim(timeToMove, movVector.x);
 
         yield return new WaitForSeconds(timeToMove - 3);
@@ -219,11 +221,11 @@ public class MoveAnimationHandler : MonoBehaviour
     {
         if (movEndGameObj != null && movEndFunction != null && movEndFunction != string.Empty)
         {
+            callBackCount++;
             if (callBackCount == gameObjsToMov.Length)
             {
                 movEndGameObj.SendMessage(movEndFunction);
             }
-            callBackCount++;
         }
     }
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Static wrapper over PlayerPrefs. Keys come from SharedPreference, often with a number or name
@@ -65,9 +66,9 @@ public class PreferenceManager
 
 	public static void setGameCloseTime ()
 	{
-		// Written in the current culture's date format. getGameCloseTime parses it with the same
-		// default culture.
-		PlayerPrefs.SetString (SharedPreference.GAME_CLOSE_TIME, DateTime.Now.ToString ());
+		// Written in the invariant culture's date format, which getGameCloseTime parses whatever
+		// the device's culture is by then.
+		PlayerPrefs.SetString (SharedPreference.GAME_CLOSE_TIME, DateTime.Now.ToString (CultureInfo.InvariantCulture));
 	}
 	
 	public static DateTime getGameCloseTime ()
@@ -76,7 +77,7 @@ public class PreferenceManager
 		// DateTime.MinValue means no close time has been saved yet.
 		if (str == string.Empty)
 						return DateTime.MinValue;
-		return DateTime.Parse (str);
+		return DateTime.Parse (str, CultureInfo.InvariantCulture);
 	}
 
 	public static void setFuelValue (float value)
@@ -302,7 +303,7 @@ public class PreferenceManager
 	{
 		int value = PlayerPrefs.GetInt (SharedPreference.GAME_GRENADE, -1);
 		if (value == -1) {
-			return GetGameCoins ();
+			return 0;
 		} else
 			return value;
 	}
@@ -369,7 +370,7 @@ public class PreferenceManager
 	
 	public static void setPlayedLevel ()
 	{
-		TOTAL_PLAYED_LEVELS++;
+		TOTAL_PLAYED_LEVELS = getPlayedLevels () + 1;
 		PlayerPrefs.SetInt ("TOTAL_PLAYED_LEVELS", TOTAL_PLAYED_LEVELS);
 	}
 

@@ -36,7 +36,7 @@ public class RandomMovement : MonoBehaviour {
             }
         }
 
-        iTween.MoveTo(gameObject, iTween.Hash("x", gameObject.transform.localPosition.x + movingOffset, "time", 4, "easetype", iTween.EaseType.linear, "oncomplete", "flip", "looptype", iTween.LoopType.pingPong, "islocal", true));
+        iTween.MoveTo(gameObject, iTween.Hash("x", gameObject.transform.localPosition.x + movingOffset, "time", time, "easetype", iTween.EaseType.linear, "oncomplete", "flip", "looptype", iTween.LoopType.pingPong, "islocal", true));
     }
 
     public void flip()

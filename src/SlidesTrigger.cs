@@ -11,7 +11,7 @@ public class SlidesTrigger : MonoBehaviour {
 	}
 
 	void OnCollisionEnter2D(Collision2D colObj){
-		if((!isPressed && colObj.gameObject.tag == "enemy" )|| (colObj.gameObject.tag == "Bullet" || colObj.gameObject.tag=="Head" || colObj.gameObject.tag=="Hero" || colObj.gameObject.tag=="HangObject")){
+		if(!isPressed && (colObj.gameObject.tag == "enemy" || colObj.gameObject.tag == "Bullet" || colObj.gameObject.tag=="Head" || colObj.gameObject.tag=="Hero" || colObj.gameObject.tag=="HangObject")){
 			isPressed = true;
 			iTween.MoveBy(gameObject,iTween.Hash("y",-1.0f,"islocal",true, "time", 0.5f, "easetype", iTween.EaseType.linear));
 			foreach(MoveAbleSlide s in moveAbleSlidesList){				

@@ -76,10 +76,10 @@ public class SubFireScript : MonoBehaviour {
     Vector3 dire = new Vector3(direction.x, direction.y, 0);
 
     Vector3 direction1 = (destination - transform.position).normalized;
-    Vector3 dire1 = new Vector3(direction1.x, direction1.y-10, 0);
+    Vector3 dire1 = new Vector3(direction1.x, direction1.y-0.4f, 0);
 
     Vector3 direction2 = (destination - transform.position).normalized;
-    Vector3 dire2 = new Vector3(direction2.x, direction2.y+10, 0);
+    Vector3 dire2 = new Vector3(direction2.x, direction2.y+0.4f, 0);
 
 
 

@@ -138,12 +138,12 @@ public class TopBarScript : MonoBehaviour
                 fuelInnerBar.transform.localScale = new Vector3(PreferenceManager.getFuelValue(), 1, 1);
             }
 
-            // At 00:00 the bar is drawn full, but the timer below is switched on again in the same
-            // call.
+            // At 00:00 the bar is drawn full and the timer stays hidden.
             if ((seconds == 0) && (minutes == 0))
             {
                 fuelInnerBar.transform.localScale = new Vector3(1, 1, 1);
                 energrTimer.gameObject.SetActive(false);
+                return;
 
             }
 

@@ -50,7 +50,7 @@ public abstract class TouchHandler : MonoBehaviour
 	public GameObject[] GetTouchedGameObjs (Vector3 tapPosition)
 	{
 		if (cam != null) {
-			RaycastHit[] hitGameObjs = Physics.RaycastAll (tapPosition, Vector3.forward, cam.far * 2);
+			RaycastHit[] hitGameObjs = Physics.RaycastAll (cam.ScreenToWorldPoint (tapPosition), Vector3.forward, cam.far * 2);
 			// Returns null, as well as logging an error, when the ray hits nothing.
 			if (hitGameObjs.Length > 0) {
 				GameObject[] gameObjs = new GameObject[hitGameObjs.Length];
@@ -93,8 +93,8 @@ public abstract class TouchHandler : MonoBehaviour
 				OnTouchMoved (currMousePos, deltaMove, duration, touchType);
 		} else if (!Input.GetMouseButton (0)) {
 			if (touchStarted || touchIsMoving) {
-				ResetAllVarOnTouchEnd ();
 				OnTouchEnd (currMousePos, duration, touchType);
+				ResetAllVarOnTouchEnd ();
 			}
 		} 
 	}

@@ -77,6 +77,51 @@ public class GameplayTests
 		Assert.Equal("x2", shots.text);
 	}
 
+	public class Touches : TouchHandler
+	{
+		public ScreenTouchType ended = ScreenTouchType.TouchNormal;
+
+		protected override void OnTouchStart(Vector3 tapPosition, ScreenTouchType touchType) { }
+
+		protected override void OnTouchMoved(Vector3 tapPosition, Vector3 deltaMove, float duration, ScreenTouchType touchType) { }
+
+		protected override void OnTouchEnd(Vector3 tapPosition, float duration, ScreenTouchType touchType) { ended = touchType; }
+	}
+
+	[Fact]
+	public void ATouchFindsEveryObjectUnderItAndAHeldTouchEndsAsALongOne()
+	{
+		Level level = Play();
+		Assert.Contains(level.btnFire, level.player.GetTouchedGameObjs(level.ScreenPoint(level.btnFire.transform.position)));
+		var touches = level.camera.AddComponent<Touches>();
+		Level.Set(touches, "touchLongTriggTime", 0.5f);
+		Input.SetMouseButton(0, true);
+		Player.Run(1);
+		Input.SetMouseButton(0, false);
+		Player.Frame();
+		Assert.Equal(TouchHandler.ScreenTouchType.TouchLong, touches.ended);
+	}
+
+	[Fact]
+	public void ASubGunsShotGunSpreadsItsSideShotsALittleWithAboutTheSameForce()
+	{
+		Player.Reset();
+		Level level = Level.Build();
+		GameObject shot = Level.Make("shot");
+		shot.AddComponent<Rigidbody>();
+		shot.AddComponent<BoxCollider>();
+		shot.AddComponent<tk2dSprite>();
+		Bullet prefab = Player.MakePrefab(shot).AddComponent<Bullet>();
+		var subGun = level.topCenter.transform.FindChild("top1").GetComponent<SubFireScript>();
+		Level.Set(subGun, "BulletPrefab", prefab);
+		Level.Make("tip", subGun.gameObject).transform.localPosition = new Vector3(10, 0, 0);
+		subGun.ShotGunFire();
+		Vector3[] shots = ((Bullet[])Object.FindObjectsOfType(typeof(Bullet))).Select(b => b.rigidbody.velocity).ToArray();
+		Assert.Equal(3, shots.Length);
+		Assert.All(shots, v => Assert.InRange(Mathf.Abs(v.y), 0, v.x / 2));
+		Assert.All(shots, v => Assert.InRange(v.magnitude, 800, 900));
+	}
+
 	[Fact]
 	public void ABulletKillsEnemiesByBodyOrHeadAndTheLastKillOpensLevelCompleteAndUnlocksKillAchievements()
 	{
@@ -104,7 +149,7 @@ public class GameplayTests
 	}
 
 	[Fact]
-	public void AHeadShotAfterABodyShotCountsNoHeadShotAndADeadEnemyDiesOnlyOnce()
+	public void AHeadShotAfterABodyShotCountsNoHeadShotADeadEnemyDiesOnlyOnceAndTheFloorKills()
 	{
 		Level level = Play();
 		Enemy enemy = EnemyAt(level, 0);
@@ -117,6 +162,11 @@ public class GameplayTests
 		Assert.Equal(0, Constant.totalHeadShotsCount);
 		Assert.Equal(1, Constant.totalKilledEnemiesCount);
 		Assert.Equal("1", Text(level.hud, "txtZombieCount"));
+
+		GameObject floor = Level.Make("floor");
+		floor.AddComponent<BoxCollider2D>();
+		Physics2D.Contact(floor, EnemyAt(level, 1).gameObject);
+		Assert.Equal(2, Constant.totalKilledEnemiesCount);
 	}
 
 	[Fact]
@@ -178,6 +228,8 @@ public class GameplayTests
 		level = Play(1);
 		Civilian civilian = Level.AddCivilian(level.root, "civilian", new Vector3(-100, 0, 0));
 		Physics2D.Contact(Fire(level), EnemyAt(level, 0).gameObject);
+		Physics2D.Contact(EnemyAt(level, 0).ragDol.transform.GetChild(0).gameObject, civilian.gameObject);
+		Assert.True(civilian.isAlive);
 		Player.Run(3.5f);
 		GameObject spikes = Level.Make("spikes", level.root, "Spikes");
 		spikes.AddComponent<BoxCollider2D>();

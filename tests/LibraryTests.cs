@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -39,7 +40,10 @@ public class LibraryTests
 		PreferenceManager.SetIsWeaponBought(2);
 		PreferenceManager.setPurchasedGunItem(Constant.Guns.ShotGun);
 		PreferenceManager.setFuelValue(0.5f);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		PreferenceManager.setGameCloseTime();
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		PreferenceManager.setTutorialPlayed(3);
 
 		Assert.True(PreferenceManager.getEpisodeUnlockedStatus(2));
@@ -50,6 +54,10 @@ public class LibraryTests
 		Assert.Equal("", PreferenceManager.getPurchasedGunItem(Constant.Guns.Pistol));
 		Assert.Equal(0.5f, PreferenceManager.getFuelValue());
 		Assert.InRange(DateTime.Now - PreferenceManager.getGameCloseTime(), TimeSpan.Zero, TimeSpan.FromSeconds(2));
+		CultureInfo.CurrentCulture = culture;
+		PlayerPrefs.SetInt("TOTAL_PLAYED_LEVELS", 5);
+		PreferenceManager.setPlayedLevel();
+		Assert.Equal(6, PreferenceManager.getPlayedLevels());
 		Assert.True(PreferenceManager.getHasTutorialPlayed(3));
 		Assert.False(PreferenceManager.getHasTutorialPlayed());
 		PreferenceManager.setTutorialPlayed();
@@ -71,6 +79,9 @@ public class LibraryTests
 		Assert.Equal(0, PreferenceManager.GetCash());
 		Assert.Equal(1600, PreferenceManager.GetCoins());
 		Assert.Equal(5, PreferenceManager.GetGameGold());
+		Assert.Equal(0, PreferenceManager.GetGrenadeCount());
+		PreferenceManager.addGrenadeCount(2);
+		Assert.Equal(2, PreferenceManager.GetGrenadeCount());
 
 		Assert.Equal(-1, PreferenceManager.getHunterWeaponCount());
 		PreferenceManager.saveHunterWeaponCount(3);

@@ -127,8 +127,10 @@ public class PropsTests
 		Ballon balloon = AddBalloon();
 		balloon.transform.localScale = new Vector3(2, 2, 1);
 		Player.Frame();
+		GameObject hero = Level.Make("hero", null, "Hero");
+		hero.transform.localPosition = new Vector3(-200, -100, 0);
 		fire.SendMessage("onGernadePressed");
-		Assert.Equal(enemy.transform.localPosition, thrown.transform.localPosition);
+		Assert.Equal(hero.transform.localPosition, thrown.transform.localPosition);
 		Player.Frame();
 		Physics2D.Contact(thrown.gameObject, enemy.gameObject);
 		Physics2D.Contact(stuck.gameObject, balloon.gameObject);
@@ -219,6 +221,7 @@ public class PropsTests
 		Assert.Equal(-1, trigger.transform.localPosition.y, 3);
 		Assert.Equal(0, slide.transform.localPosition.y);
 		Physics2D.Contact(part, trigger.gameObject);
+		Physics2D.Contact(Shot(level), trigger.gameObject);
 		Player.Run(3.4f);
 		Assert.Equal(-1, trigger.transform.localPosition.y, 3);
 		Assert.Equal(30, slide.transform.localPosition.y, 0);

@@ -116,6 +116,15 @@ public class SceneryTests
 		Assert.True(blast.activeInHierarchy);
 		Player.Run(0.2f);
 		Assert.False(blast.activeSelf);
+		Assert.Same(dummy.transform, blast.transform.parent);
+
+		// Launched again from the pool, the dummy blasts again, with its blast on it.
+		dummy.transform.position = Vector3.zero;
+		dummy.gameObject.SetActive(true);
+		dummy.launchMissile(target, true);
+		for (int frame = 0; frame < 300 && !blast.activeSelf; frame++) Player.Frame();
+		Assert.True(blast.activeSelf);
+		Assert.Equal(dummy.transform.position, blast.transform.position);
 
 		Assert.True(real.gameObject.activeSelf);
 		Object.Destroy(enemy);
@@ -183,11 +192,11 @@ public class SceneryTests
 		Assert.Equal(300, box.transform.position.x, 0.5);
 		Material material = background.renderer.material;
 		Assert.InRange(material.GetTextureOffset("_MainTex").x, 0.2f, 0.21f);
-		Player.Run(10);
+		Player.Run(6.5f);
 		float stopped = material.GetTextureOffset("_MainTex").x;
 		Player.Run(1);
 		Assert.Equal(stopped, material.GetTextureOffset("_MainTex").x);
-		Assert.InRange(stopped, 0.55f, 0.6f);
+		Assert.InRange(stopped, 0.27f, 0.29f);
 	}
 
 	[Fact]
@@ -200,6 +209,18 @@ public class SceneryTests
 		Assert.InRange(button.transform.localScale.x, 0.79f, 0.81f);
 		Player.Run(0.6f);
 		Assert.InRange(button.transform.localScale.x, 1, 1.1f);
+	}
+
+	[Fact]
+	public void ASwayingObjectSwaysFromItsOwnAngleAndKeepsItsTilt()
+	{
+		Player.Reset();
+		GameObject logo = Level.Make("Logo");
+		logo.transform.localRotation = Quaternion.Euler(20, 0, -5);
+		logo.AddComponent<MainSceenObjectRotation>();
+		Player.Run(1);
+		Assert.Equal(-2.5f, Mathf.DeltaAngle(0, logo.transform.localEulerAngles.z), 1);
+		Assert.Equal(20, logo.transform.localEulerAngles.x, 1);
 	}
 
 	private static GameObject Body(string name)
