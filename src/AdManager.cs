@@ -97,7 +97,7 @@ public class AdManager
     {
         get
         {
-            return PlayerPrefs.GetInt(PreferenceManager.SharedPreference.ADS_REMOVED, 0) == 1 ? true : false;
+            return PlayerPrefs.GetInt(PreferenceManager.SharedPreference.ADS_REMOVED, 0) == 1;
         }
 
         // Any assignment stores 1, and the shown code never writes 0 back.

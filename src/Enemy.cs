@@ -51,8 +51,6 @@ public class Enemy : MonoBehaviour {
 				Lamp.SetActive(true);
 			}
 
-			float colMagnitude = colObj.gameObject.rigidbody2D != null ? colObj.gameObject.rigidbody2D.velocity.x : 0;
-
 			kill ();
 		}
 

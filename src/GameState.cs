@@ -82,7 +82,7 @@ public class GameState : MonoBehaviour {
 				Constant.Current_Scene = Constant.Scenes.GamePause;
 				Debug.Log("in game play");
 				if (GameObject.FindGameObjectWithTag ("HUD") != null) {
-						GameObject hudObj = (GameObject)GameObject.FindGameObjectWithTag ("HUD").gameObject;
+						GameObject hudObj = GameObject.FindGameObjectWithTag ("HUD").gameObject;
 						if (hudObj) {
 							hudObj.GetComponent<HUDScript> ().onPausePressed ();
 						}
@@ -99,7 +99,7 @@ public class GameState : MonoBehaviour {
 			case Constant.Scenes.StoreGunScene:
 				Constant.Current_Scene = Constant.Scenes.Gameplay ;
 				if (GameObject.FindGameObjectWithTag ("HUD") != null) {
-						GameObject hudObj = (GameObject)GameObject.FindGameObjectWithTag ("HUD").gameObject;
+						GameObject hudObj = GameObject.FindGameObjectWithTag ("HUD").gameObject;
 						if (hudObj) {
 							hudObj.GetComponent<HUDScript> ().BackPressedInLevelPlay ();
 						}
@@ -115,7 +115,7 @@ public class GameState : MonoBehaviour {
 					Constant.Current_Scene = Constant.Scenes.Gameplay;
 					Debug.Log("pause panel");
 					if (GameObject.FindGameObjectWithTag ("PausePanel") != null) {
-						GameObject pauseObj = (GameObject)GameObject.FindGameObjectWithTag ("PausePanel").gameObject;
+						GameObject pauseObj = GameObject.FindGameObjectWithTag ("PausePanel").gameObject;
 						if (pauseObj) {
 							pauseObj.GetComponent<PauseScript> ().onResumePressed ();
 						}

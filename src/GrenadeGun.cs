@@ -30,10 +30,8 @@ public class GrenadeGun : MonoBehaviour {
 			Bullet created2 = ObjectPool.Spawn(BulletPrefab,GunTipPos,transform.rotation);
 			Vector3 gunTipDir = (GunTipPos - transform.position).normalized;			
 			Vector3 up_dir = new Vector3(gunTipDir.x,gunTipDir.y,0);			
-			Vector3 up_dir1 = (GunTipPos - transform.position).normalized;
-			Vector3 up_dir2 = new Vector3(up_dir1.x,up_dir1.y + 0.4f,0);			
-			Vector3 up_dir3 = (GunTipPos - transform.position).normalized;
-			Vector3 down_dir = new Vector3(up_dir3.x,up_dir3.y - 0.4f,0);
+			Vector3 up_dir2 = new Vector3(gunTipDir.x,gunTipDir.y + 0.4f,0);			
+			Vector3 down_dir = new Vector3(gunTipDir.x,gunTipDir.y - 0.4f,0);
 			created.gameObject.rigidbody2D.AddForce(up_dir*bulletSpeed,ForceMode2D.Impulse);
 			created1.gameObject.rigidbody2D.AddForce(up_dir2*bulletSpeed,ForceMode2D.Impulse);
 			created2.gameObject.rigidbody2D.AddForce(down_dir*bulletSpeed,ForceMode2D.Impulse);

@@ -76,7 +76,6 @@ public class HUDScript : MonoBehaviour {
     private void setGunSprite()
     {
         GameObject go = GameObject.Find("SelectedGun");
-        GameObject txtBullet = GameObject.Find("txtBullets");
         switch (PlayerScript.gunType)
         {
             case Constant.Guns.KnifeGun:
@@ -381,7 +380,6 @@ public class HUDScript : MonoBehaviour {
             bulletsRefillButton.audio.Play();
             bulletsRefillButton.SetActive(false);
         }
-        int count = 0;
         Constant.enableBulletAnimation = false;
         Constant.isBulletsRefilled = true;
         Constant.totalBullets = 5;

@@ -115,15 +115,14 @@ public class HunterMissileMovementScript : MonoBehaviour {
 	
 	void letsRotate() {
 		float pAngle =  (UtilMethods.getAngle(TargetPlane.transform.position, transform.position));
-		float tmpag = 57.29578f*pAngle;
+		float angle = Mathf.Rad2Deg*pAngle;
 		
-		Vector3 r = new Vector3(0f, 0, tmpag);
-		float time = setTime(tmpag) / 1f;
+		Vector3 rotation = new Vector3(0f, 0, angle);
 		
 		if(gameObject != null) {
 			Hashtable args = new Hashtable();
-			args.Add("rotation", r);
-			args.Add("time", time);
+			args.Add("rotation", rotation);
+			args.Add("time", setTime(angle));
 			
 			args.Add("oncompletetarget", gameObject);
 			args.Add("oncomplete", "onDoorOpenCloseComplete");

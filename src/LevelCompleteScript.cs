@@ -160,7 +160,7 @@ public class LevelCompleteScript : MonoBehaviour {
 		float time = Constant.secplayed;
 		float timeBonus = getTimeToClearLevel(Constant.CURRENT_LEVEL);
 		if((timeBonus - time) > 0)
-			return (timeBonus - time) * 1f;
+			return timeBonus - time;
 		return 1;
 	}
 

@@ -22,9 +22,7 @@ public class OpenGateScript : MonoBehaviour
     {
         if (!isPressed && ( colObj.gameObject.tag == "enemy" || colObj.gameObject.tag == "Bullet" || colObj.gameObject.tag == "Head" ||colObj.gameObject.tag == "Hero"||colObj.gameObject.tag=="HangObject"))
         {
-            tk2dSpriteAnimator tempAnimator = this.GetComponent<tk2dSpriteAnimator>();
-
-            tempAnimator.Play();
+            this.GetComponent<tk2dSpriteAnimator>().Play();
             isPressed = true;
             foreach (MoveAbleSlide obj in moveAbleSlidesList)
             {

@@ -94,7 +94,7 @@ public class PreferenceManager
 	public static void SetIsLevelComplete (int episodeNumber, int levelNumber, bool status)
 	{
 		// Episode and level numbers are joined as text, so episode 2, level 3 uses key "LVL23".
-		PlayerPrefs.SetInt (SharedPreference.LEVEL + episodeNumber + levelNumber, status == true ? 1 : 0);
+		PlayerPrefs.SetInt (SharedPreference.LEVEL + episodeNumber + levelNumber, status ? 1 : 0);
 	}
 
 	public static bool GetIsLevelComplete (int episodeNumber, int levelNumber)
@@ -271,8 +271,7 @@ public class PreferenceManager
 	
 	public static int GetPurchasedCoins ()
 	{
-		int value = PlayerPrefs.GetInt (SharedPreference.PURCHASED_COINS, 0);
-		return value;
+		return PlayerPrefs.GetInt (SharedPreference.PURCHASED_COINS, 0);
 	}
 
 	public static void initialFuelCount ()
@@ -290,8 +289,7 @@ public class PreferenceManager
 	
 	public static int GetFuelCount ()
 	{
-		int value = PlayerPrefs.GetInt (SharedPreference.GAME_FUEL, -1);
-		return value;
+		return PlayerPrefs.GetInt (SharedPreference.GAME_FUEL, -1);
 	}
 
 	public static void addGrenadeCount (int GrenadeCount)

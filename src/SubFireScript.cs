@@ -35,7 +35,7 @@ public class SubFireScript : MonoBehaviour {
         Vector3 destination = gameObject.transform.GetChild (0).position;
 
 
-		Bullet bullet = ObjectPool.Spawn(BulletPrefab,destination,transform.rotation) as Bullet;
+		Bullet bullet = ObjectPool.Spawn(BulletPrefab,destination,transform.rotation);
 		Physics.IgnoreCollision(bullet.collider,train.collider);
 		Physics.IgnoreCollision(bullet.collider,tyre1.collider);
 		Physics.IgnoreCollision(bullet.collider,tyre2.collider);
@@ -58,9 +58,9 @@ public class SubFireScript : MonoBehaviour {
 		
     Vector3 destination = gameObject.transform.GetChild(0).position;
 
-    Bullet bullet = ObjectPool.Spawn(BulletPrefab, destination, transform.rotation) as Bullet;
-    Bullet bullet1 = ObjectPool.Spawn(BulletPrefab, destination, transform.rotation) as Bullet;
-    Bullet bullet2 = ObjectPool.Spawn(BulletPrefab, destination, transform.rotation) as Bullet;
+    Bullet bullet = ObjectPool.Spawn(BulletPrefab, destination, transform.rotation);
+    Bullet bullet1 = ObjectPool.Spawn(BulletPrefab, destination, transform.rotation);
+    Bullet bullet2 = ObjectPool.Spawn(BulletPrefab, destination, transform.rotation);
     
 
     bullet.gameObject.GetComponent<tk2dSprite>().spriteId = 16;
@@ -75,11 +75,9 @@ public class SubFireScript : MonoBehaviour {
     Vector3 direction = (destination - transform.position).normalized;
     Vector3 dire = new Vector3(direction.x, direction.y, 0);
 
-    Vector3 direction1 = (destination - transform.position).normalized;
-    Vector3 dire1 = new Vector3(direction1.x, direction1.y-0.4f, 0);
+    Vector3 dire1 = new Vector3(direction.x, direction.y-0.4f, 0);
 
-    Vector3 direction2 = (destination - transform.position).normalized;
-    Vector3 dire2 = new Vector3(direction2.x, direction2.y+0.4f, 0);
+    Vector3 dire2 = new Vector3(direction.x, direction.y+0.4f, 0);
 
 
 

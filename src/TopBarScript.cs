@@ -147,8 +147,7 @@ public class TopBarScript : MonoBehaviour
 
             }
 
-            float displaySeconds = time;
-            t = TimeSpan.FromSeconds(displaySeconds);
+            t = TimeSpan.FromSeconds(time);
             minutes = t.Minutes;
             seconds = t.Seconds;
 
