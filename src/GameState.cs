@@ -31,7 +31,7 @@ public class GameState : MonoBehaviour {
 
 	private void unlockAllLevels()
 	{
-		for(int i=0; i<30; i++)
+		for(int i=0; i<Constant.LEVELS_PER_EPISODE; i++)
 		{
 			PreferenceManager.SetIsLevelComplete(1, (i+1), true);
 		}
@@ -171,7 +171,7 @@ public class GameState : MonoBehaviour {
             if (!shownOnce)
             {
                 shownOnce = true;
-                AdManager.ShowPHContent("game_resume");
+                AdManager.ShowPHContent(AdManager.PH_GAMERESUME);
             }
             else
             {

@@ -28,7 +28,7 @@ public class InAppScreenHandler : MonoBehaviour
         MainContainer.SetActive(true);
         CashPanel.SetActive(false);
         GoldPanel.SetActive(false);
-        AdManager.ShowPHContent("store_open");
+        AdManager.ShowPHContent(AdManager.PH_STOREOPEN);
     }
 
     IEnumerator startAnimation()

@@ -146,7 +146,7 @@ public class LevelCompleteScript : MonoBehaviour {
 		iTween.ScaleTo(Medals[2].gameObject, new Vector3(1,1,1), 0.2f);
 		yield return new WaitForSeconds(0.2f);
 		
-		AdManager.ShowPHContent ("level_complete");
+		AdManager.ShowPHContent (AdManager.PH_GAMELEVELCOMPLETE);
 		AdManager.showChartBoost();
 		
 		buttonsCollider.enabled = false;

@@ -48,7 +48,7 @@ public class LevelFailScript : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.8f);
 		
-		AdManager.ShowPHContent ("level_complete");
+		AdManager.ShowPHContent (AdManager.PH_GAMELEVELCOMPLETE);
 		AdManager.showChartBoost();
 		
 		buttonsCollider.enabled = false;
@@ -60,7 +60,7 @@ public class LevelFailScript : MonoBehaviour {
 
 	public void onBackPressed() {
 		Constant.isGamePaused = false;
-		Application.LoadLevel("MainMenu");
+		Application.LoadLevel(Constant.SceneNames.MainMenu);
 	}
 
 	int GetCashForRemaingTime(float time){

@@ -24,11 +24,11 @@ public class MainMenuScript : MonoBehaviour {
         if (!AdManager.Islaunched)           //Checking whether the game has just been launched
         {
             AdManager.Islaunched = true;
-            AdManager.ShowPHContent("game_launch");//Analytics
+            AdManager.ShowPHContent(AdManager.PH_GAMELAUNCH);//Analytics
         }
         else
             AdManager.ShowMopubInterstitial();     //Showing Mopub Interstitial on returning to the main menu
-        AdManager.ShowPHContent("main_menu"); //Analytics
+        AdManager.ShowPHContent(AdManager.PH_GAMEMAINMENU); //Analytics
         
 
 	}
@@ -59,7 +59,7 @@ public class MainMenuScript : MonoBehaviour {
 		Constant.Current_Scene = Constant.Scenes.EpisodeSelect;
 		Constant.isUserPlayedGame = true;
 		Constant.CURRENT_EPISODE = 1;
-		Application.LoadLevel ("LevelMenu");
+		Application.LoadLevel (Constant.SceneNames.Level_Select);
 		
 	}
 	void ButtonSoundPresssed() {
