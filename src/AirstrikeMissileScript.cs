@@ -37,9 +37,9 @@ public class AirstrikeMissileScript : MonoBehaviour
 
     }
 
-    public void launchMissile(GameObject targetVector, bool isDummy)
+    public void launchMissile(GameObject target, bool isDummy)
     {
-        TargetEnemy = targetVector;
+        TargetEnemy = target;
 		
 	    isDummyMissile = isDummy;
 		gameObject.collider.enabled = !isDummyMissile;

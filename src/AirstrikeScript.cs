@@ -41,9 +41,9 @@ public class AirstrikeScript : MonoBehaviour
             // corner again.
             AirstrikeMissileScript missleScript = MissilePrefab.Spawn(bombSpawnPos[i % bombSpawnPos.Length]);
             // A dummy needs a GameObject to home on, so an empty object is made at a random point.
-            GameObject temp = new GameObject();
-            temp.transform.position = new Vector3(Random.Range(200, 600), Random.Range(200, 300), -2.0f);
-            missleScript.launchMissile(temp, true);
+            GameObject dummyTarget = new GameObject();
+            dummyTarget.transform.position = new Vector3(Random.Range(200, 600), Random.Range(200, 300), -2.0f);
+            missleScript.launchMissile(dummyTarget, true);
         }
     }
 }

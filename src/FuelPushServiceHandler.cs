@@ -26,26 +26,26 @@ public class FuelPushServiceHandler : MonoBehaviour {
 			timeToNotify = -2000;
 		}
 
-		using (AndroidJavaClass cls_pausetracker = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using (AndroidJavaObject javaObject_currentactivity = cls_pausetracker.GetStatic<AndroidJavaObject>("currentActivity"))
+			using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				using (AndroidJavaClass javaClass_kochava = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity"))
+				using (AndroidJavaClass fuelPushManager = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity"))
 				{
-					javaClass_kochava.CallStatic("appExit", timeToNotify*1000,Constant.timeToShowPush, string.Empty, string.Empty, string.Empty);
+					fuelPushManager.CallStatic("appExit", timeToNotify*1000,Constant.timeToShowPush, string.Empty, string.Empty, string.Empty);
 				}
 			}
 		}
 	}
 
 	public void AppResume(){
-		using (AndroidJavaClass cls_pausetracker = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using (AndroidJavaObject javaObject_currentactivity = cls_pausetracker.GetStatic<AndroidJavaObject>("currentActivity"))
+			using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				using (AndroidJavaClass javaClass_kochava = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity"))
+				using (AndroidJavaClass fuelPushManager = new AndroidJavaClass("com.velmevo.fuelPushManager.MainActivity"))
 				{
-					javaClass_kochava.CallStatic("StopService");
+					fuelPushManager.CallStatic("StopService");
 				}
 			}
 		}

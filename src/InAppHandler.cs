@@ -183,9 +183,9 @@ public class InAppHandler : MonoBehaviour {
         {
             string response = www.text;
             Debug.Log("+++++++++++++++++++++++++++    " + response);
-            System.Collections.IDictionary search = (System.Collections.IDictionary)MiniJSON_InAPP.jsonDecode(response);
-            Debug.Log("Debugging for dictionary    "+ search["status_code"]);
-            string statusCode = (string)search["status_code"];
+            System.Collections.IDictionary responseData = (System.Collections.IDictionary)MiniJSON_InAPP.jsonDecode(response);
+            Debug.Log("Debugging for dictionary    "+ responseData["status_code"]);
+            string statusCode = (string)responseData["status_code"];
             if (statusCode.Equals("001"))
             {
                 Debug.Log("Purchase successful with Product_id: " + packageId);

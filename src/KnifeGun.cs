@@ -20,17 +20,17 @@ public class KnifeGun : MonoBehaviour {
 
 	public void FireBullet()
 	{
-		Vector3 firePosition = gameObject.transform.GetChild(0).position;
-		Vector3 up_dir = (firePosition - transform.position).normalized;
-		Vector2 Gunanger = new Vector2(up_dir.x,up_dir.y);
+		Vector3 GunTipPos = gameObject.transform.GetChild(0).position;
+		Vector3 up_dir = (GunTipPos - transform.position).normalized;
+		Vector2 gunDirection = new Vector2(up_dir.x,up_dir.y);
 
 		if(maxShots>shotCounter){
 			shotCounter++;
-			Vector3 GunTipPos = gameObject.transform.FindChild("FirePosition").position;
-			Knife created = ObjectPool.Spawn(knifePrefab,GunTipPos,transform.rotation);
+			Vector3 firePosition = gameObject.transform.FindChild("FirePosition").position;
+			Knife created = ObjectPool.Spawn(knifePrefab,firePosition,transform.rotation);
 			created.transform.rotation = gameObject.transform.rotation;
 			created.speed = knifeSpeed;
-			created.gameObject.rigidbody2D.AddForce(Gunanger*knifeSpeed,ForceMode2D.Impulse);
+			created.gameObject.rigidbody2D.AddForce(gunDirection*knifeSpeed,ForceMode2D.Impulse);
 			
 			if(Constant.isMusicEnabled){
 				audio.Play();

@@ -115,11 +115,11 @@ public class LevelLoad : MonoBehaviour {
 	void DownButtonPressed() {
 		if(down<0)
 			down=0;
-		bool dum=false;
+		bool isLastPage=false;
 		down=down+1;
 		if(down>2){
 			down=2;
-			dum=true;
+			isLastPage=true;
 		}
 		if(down==1){
 			LevelUpTo20.SetActive (false);
@@ -129,7 +129,7 @@ public class LevelLoad : MonoBehaviour {
 			LevelUpTo20.SetActive(true);
 			current=current+1;
 		}
-		if(down==2 && dum==false){
+		if(down==2 && isLastPage==false){
 			LevelUpTo10.SetActive (false);
 			LevelUpTo30.SetActive (false);
 			isAnimationComplete=false;
@@ -165,10 +165,10 @@ public class LevelLoad : MonoBehaviour {
 			break;
 		}
 	}
-	void DoneAnimation(GameObject In) {
+	void DoneAnimation(GameObject page) {
 		isAnimationComplete=true;
-		In.transform.position=Pos10;
-		In.SetActive(false);
+		page.transform.position=Pos10;
+		page.SetActive(false);
 		backButton.transform.collider.enabled = true;
 		nextButton.transform.collider.enabled = true;
 	}

@@ -69,10 +69,10 @@ public class MainMenuScript : MonoBehaviour {
 	
 	private void DestroyPrevGameState()
 	{
-		GameObject tempObj = GameObject.FindGameObjectWithTag("GameState");
-		if(tempObj != null)
+		GameObject gameState = GameObject.FindGameObjectWithTag("GameState");
+		if(gameState != null)
 		{
-			Destroy(tempObj);
+			Destroy(gameState);
 		}
 	}
 

@@ -23,7 +23,7 @@ public class Pistol : MonoBehaviour {
 	{
 		Vector3 GunTipPos = gameObject.transform.GetChild(0).position;
 		Vector3 up_dir = (GunTipPos - transform.position).normalized;
-		Vector2 Gunanger = new Vector2(up_dir.x,up_dir.y);
+		Vector2 gunDirection = new Vector2(up_dir.x,up_dir.y);
 
 
 		if(maxBullets>counterBullet){
@@ -32,7 +32,7 @@ public class Pistol : MonoBehaviour {
 			Vector3 firePosition = gameObject.transform.FindChild("FirePosition").position;
 			Bullet created = ObjectPool.Spawn(BulletPrefab,firePosition, transform.rotation);
 			created.resetBullet();
-			created.gameObject.rigidbody2D.AddForce(Gunanger*ForceApplied,ForceMode2D.Impulse);
+			created.gameObject.rigidbody2D.AddForce(gunDirection*ForceApplied,ForceMode2D.Impulse);
 			fireSubGun(top1);
 			fireSubGun(top2);
 			Constant.totalBullets++;

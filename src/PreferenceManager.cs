@@ -333,10 +333,10 @@ public class PreferenceManager
 	}
 	public static bool getHasTutorialPlayed ()
 	{
-		return tutorialIntFun () == 1;
+		return getTutorialPlayedValue () == 1;
 	}
 
-	public static int tutorialIntFun ()
+	public static int getTutorialPlayedValue ()
 	{
 		return PlayerPrefs.GetInt ("Tutorial", 0);
 

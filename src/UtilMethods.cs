@@ -32,9 +32,9 @@ public class UtilMethods
 		return false;
 	}
 
-	public static bool checkTag (GameObject objectArray, string pTag)
+	public static bool checkTag (GameObject objectToCheck, string pTag)
 	{
-		if (objectArray.tag.Contains (pTag)) {
+		if (objectToCheck.tag.Contains (pTag)) {
 			return true;
 		}
 		return false;

@@ -25,14 +25,14 @@ public class WoodenBoxScript : MonoBehaviour
 
 	private void HandleAnimationEvent (tk2dSpriteAnimator animator, tk2dSpriteAnimationClip clip, int frameNo){
 
-		tk2dSpriteAnimationFrame temp = clip.GetFrame (frameNo);
+		tk2dSpriteAnimationFrame frame = clip.GetFrame (frameNo);
 		// These names must match the event info strings set on the clip frames.
-		if (temp.eventInfo.Equals ("DisbleRenderOfParent")) {
+		if (frame.eventInfo.Equals ("DisbleRenderOfParent")) {
 			// The blast is detached first, so deactivating the box does not also deactivate the
 			// blast.
 			BlastAnim.gameObject.transform.parent = null;
 			this.gameObject.SetActive (false);
-		} else if (temp.eventInfo.Equals ("AnimationEnded")) {
+		} else if (frame.eventInfo.Equals ("AnimationEnded")) {
 			BlastAnim.gameObject.SetActive (false);
 		}
 	}
